@@ -1,0 +1,9 @@
+namespace JohnnyOutlaw
+{
+    class Money
+    {
+        public Money()
+        {
+        }
+    }
+}
