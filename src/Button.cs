@@ -130,7 +130,7 @@ namespace JohnnyOutlaw
         public virtual void Draw(SpriteBatch spriteBatch)
         {
             //background image
-            spriteBatch.Draw(image, selectionRect, null, new Color(255, 255, 255, alpha), 0, Vector2.Zero, SpriteEffects.None, .011f);
+            spriteBatch.Draw(image, selectionRect, null, new Color(255, 255, 255, (int)alpha), 0, Vector2.Zero, SpriteEffects.None, .011f);
             TextColor.A = alpha;
             spriteBatch.DrawString(font, label, labelpos, TextColor, 0, Vector2.Zero, 1, SpriteEffects.None, .01f);
         }
@@ -191,7 +191,7 @@ namespace JohnnyOutlaw
 
         public override void Draw(SpriteBatch spriteBatch)
         {
-            Color curColor = new Color(255, 255, 255, alpha);
+            Color curColor = new Color(255, 255, 255, (int)alpha);
             spriteBatch.Draw(image, selectionRect, null, curColor, 0, Vector2.Zero, SpriteEffects.None, .011f);
             if (Active)
                 spriteBatch.Draw(FileIcon, new Vector2(IconPos.X - (FileIcon.Width / 2), IconPos.Y - FileIcon.Height / 2), null, curColor, 0, Vector2.Zero, 1, SpriteEffects.None, .01f);

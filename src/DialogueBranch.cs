@@ -224,11 +224,11 @@ namespace JohnnyOutlaw
                 {
                     alpha = 200;
 
-                    spriteBatch.DrawString(spriteFont, Branches[i], new Vector2(TextPos.X + 15, TextPos.Y + (20 * i + 25)), new Color(128, 128, 128, alpha));
+                    spriteBatch.DrawString(spriteFont, Branches[i], new Vector2(TextPos.X + 15, TextPos.Y + (20 * i + 25)), new Color(128, 128, 128, (int)alpha));
                 }
                 else
                 {
-                    spriteBatch.DrawString(spriteFont, Branches[i], new Vector2(TextPos.X + 15, TextPos.Y + (20 * i + 25)), new Color(0,0,0, alpha));
+                    spriteBatch.DrawString(spriteFont, Branches[i], new Vector2(TextPos.X + 15, TextPos.Y + (20 * i + 25)), new Color(0,0,0, (int)alpha));
                 }
 
                

@@ -32,7 +32,7 @@ namespace JohnnyOutlaw
         Trigger CivTrigger;
 
         //Enemies
-        Enemies theEnemy;
+        Civilian theEnemy;
         Enemies theOtherEnemy;
 
         //Doors

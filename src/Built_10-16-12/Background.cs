@@ -275,18 +275,18 @@ namespace JohnnyOutlaw
         {
             return TileWidth * (x - 1);
         }
-        public double GetX(double x)
+        public float GetX(double x)
         {
-            return TileWidth * (x - 1);
+            return (float)(TileWidth * (x - 1));
         }
         //Returns Y coordinate from map-grid coordinates
         public int GetY(int y)
         {
             return TileHeight * (y - 1);
         }
-        public double GetY(double y)
+        public float GetY(double y)
         {
-            return TileHeight * (y - 1);
+            return (float)(TileHeight * (y - 1));
         }
 
         //Old Draw function. Used before updating screen bounds (Replaced with seamless tile scrolling)
@@ -476,7 +476,7 @@ namespace JohnnyOutlaw
                                     {
                                         Microsoft.Xna.Framework.Graphics.Texture2D HighlightSquare = TileList[TileMap[j, i]].TileSprite;
                                         float scale = 80f / HighlightSquare.Height;
-                                        spriteBatch.Draw(HighlightSquare, TilePos, null, new Color(50, 205, 50, HighlightAlpha), 0f, new Vector2(0, 0), scale, SpriteEffects.None, Depth-.0001f);
+                                        spriteBatch.Draw(HighlightSquare, TilePos, null, new Color(50, 205, 50, (int)HighlightAlpha), 0f, new Vector2(0, 0), scale, SpriteEffects.None, Depth-.0001f);
                                     }
                                 }
                             }

@@ -187,7 +187,7 @@ namespace JohnnyOutlaw
                         Johnny.HP -= Damage;
                         Johnny.MoveStop = false;
                         Johnny.KickKnockBack(Johnny.center - velocity);
-                        theControls.SetMode(Mode.Hit, theControls.LevelSelect);
+                        theControls.SetMode(4, theControls.LevelSelect);
                         Johnny.Jump(gameTime);
                         Events.JohnnyisShot = true;
                     }

@@ -21,7 +21,6 @@ namespace JohnnyOutlaw
 
     public enum ShopItemType { SecondGun, NewBoots, Badge, Sarsaparilla };
 
-    public enum ShopType { Gunsmith = 1, TradingPost = 2 };
 
     public enum TurretType { Turret };
 

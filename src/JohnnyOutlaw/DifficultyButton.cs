@@ -94,8 +94,8 @@ namespace JohnnyOutlaw
         }
         public virtual void Draw(SpriteBatch spriteBatch)
         {
-            spriteBatch.Draw(BGimage, selectionRect, null, new Color(255, 255, 255, alpha), 0, Vector2.Zero, SpriteEffects.None, (float)0.013);
-            spriteBatch.Draw(image, selectionRect, null, new Color(255, 255, 255, alpha), 0, Vector2.Zero, SpriteEffects.None, (float)0.011);
+            spriteBatch.Draw(BGimage, selectionRect, null, new Color(255, 255, 255, (int)alpha), 0, Vector2.Zero, SpriteEffects.None, (float)0.013);
+            spriteBatch.Draw(image, selectionRect, null, new Color(255, 255, 255, (int)alpha), 0, Vector2.Zero, SpriteEffects.None, (float)0.011);
             TextColor.A = alpha;
             spriteBatch.DrawString(font, label, labelpos, TextColor, 0, Vector2.Zero, 1, SpriteEffects.None, (float)0.01);
         }

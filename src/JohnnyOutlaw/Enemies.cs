@@ -18,6 +18,7 @@ namespace JohnnyOutlaw
         public const int UP = 1;
         public const int LEFT = 2;
         public const int RIGHT = 3;
+        public enum sides { DOWN, UP, LEFT, RIGHT };
         #endregion
 
         #region Declarations
@@ -2274,20 +2275,20 @@ namespace JohnnyOutlaw
                     {
                         Depth = 0.0311f;
                         spritebatch.Draw(sprite, new Vector2(spritepos.X + spriteWidth / 2, spritepos.Y + spriteHeight / 2),
-                                         new Rectangle?(spriteRect), new Color(255, 255, 255, alpha), rotation,
+                                         new Rectangle?(spriteRect), new Color(255, 255, 255, (int)alpha), rotation,
                                          origin, scale, SpriteEffects.None, Depth);
                     }
 
                     else if (mirrored)
                     {
                         spritebatch.Draw(sprite, new Vector2(spritepos.X, spritepos.Y - (float)Elevation),
-                                         new Rectangle?(spriteRect), new Color(255, 255, 255, alpha), rotation,
+                                         new Rectangle?(spriteRect), new Color(255, 255, 255, (int)alpha), rotation,
                                          new Vector2(0f, 0f), scale, SpriteEffects.FlipHorizontally, Depth);
                     }
                     else
                     {
                         spritebatch.Draw(sprite, new Vector2(spritepos.X, spritepos.Y - (float)Elevation),
-                                         new Rectangle?(spriteRect), new Color(255, 255, 255, alpha), rotation,
+                                         new Rectangle?(spriteRect), new Color(255, 255, 255, (int)alpha), rotation,
                                          new Vector2(0f, 0f), scale, SpriteEffects.None, Depth);
                     }
                     mirrored = false;
@@ -2445,7 +2446,7 @@ namespace JohnnyOutlaw
                         }
                     }
                 }
-                spritebatch.Draw(Sprites.dropshadow, ShadowRect, null, new Color(255, 255, 255, shadowAlpha), 0f, Vector2.Zero, SpriteEffects.None, Depth + 0.0002f);
+                spritebatch.Draw(Sprites.dropshadow, ShadowRect, null, new Color(255, 255, 255, (int)shadowAlpha), 0f, Vector2.Zero, SpriteEffects.None, Depth + 0.0002f);
             }
         }
 

@@ -52,7 +52,7 @@ namespace JohnnyOutlaw
 
             Depth = Events.FindDepth(position.Y);
 
-            position.Y -= Elevation;
+            position.Y -= (float)Elevation;
         }
 
         public override void Draw(SpriteBatch spriteBatch)

@@ -92,11 +92,11 @@ namespace JohnnyOutlaw
         {
             if (Selected == true)
             {
-                spriteBatch.Draw(subImage, new Vector2(selectionRect.X, selectionRect.Y), null, new Color(255, 255, 255, alpha), 0.0f, Vector2.Zero, 1.0f, SpriteEffects.None, 0.0109f);
-                spriteBatch.DrawString(font, MissionInstruction, new Vector2(labelpos.X + 6, labelpos.Y + 42), new Color(255, 255, 255, alpha), 0.0f, Vector2.Zero, 1.0f, SpriteEffects.None, 0.01f);
+                spriteBatch.Draw(subImage, new Vector2(selectionRect.X, selectionRect.Y), null, new Color(255, 255, 255, (int)alpha), 0.0f, Vector2.Zero, 1.0f, SpriteEffects.None, 0.0109f);
+                spriteBatch.DrawString(font, MissionInstruction, new Vector2(labelpos.X + 6, labelpos.Y + 42), new Color(255, 255, 255, (int)alpha), 0.0f, Vector2.Zero, 1.0f, SpriteEffects.None, 0.01f);
             }
             else
-                spriteBatch.Draw(image, selectionRect, null, new Color(255, 255, 255, alpha), 0.0f, Vector2.Zero, SpriteEffects.None, 0.011f);
+                spriteBatch.Draw(image, selectionRect, null, new Color(255, 255, 255, (int)alpha), 0.0f, Vector2.Zero, SpriteEffects.None, 0.011f);
 
             TextColor.A = alpha;
             spriteBatch.DrawString(font, label, labelpos, TextColor, 0.0f, Vector2.Zero, 1.0f, SpriteEffects.None, 0.01f);

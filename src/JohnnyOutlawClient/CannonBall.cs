@@ -278,7 +278,7 @@ namespace JohnnyOutlaw
 
                 if (dummy)
                 {
-                    Depth = Bullet.FirstBulletDepth + .000001f;
+                    Depth = 0f + .000001f;
                 }
 
                 if (explosionTimer > lastGTime)

@@ -830,7 +830,7 @@ public virtual void Update(Vector2 movementTrack)
                 }
                 else if (undrawable == false)
                 {
-                    spriteBatch.Draw(sprite, position, spriteRect, new Color(255, 255, 255, alpha), rotation, origin, 1, SpriteEffects.None, Depth);
+                    spriteBatch.Draw(sprite, position, spriteRect, new Color(255, 255, 255, (int)alpha), rotation, origin, 1, SpriteEffects.None, Depth);
                 }
             }
         }

@@ -197,14 +197,14 @@ namespace JohnnyOutlaw
         {
             if (this.active)
             {
-                spriteBatch.Draw(this.ShadowSprite, this.objectRect, null, new Color(255, 255, 255, this.shadowAlpha), 0f, Vector2.Zero, SpriteEffects.None, Depth + 0.02f);
+                spriteBatch.Draw(this.ShadowSprite, this.objectRect, null, new Color(255, 255, 255, (int)this.shadowAlpha), 0f, Vector2.Zero, SpriteEffects.None, Depth + 0.02f);
                 if (this.SpriteSheet != null)
                 {
                     this.SpriteSheet.Draw(new Vector2(this.RockPos.X-this.spriteWidth/2, this.RockPos.Y), Depth - 0.02f, rotation, origin,spriteBatch, this.gameTime.totalSeconds);
                 }
                 else
                 {
-                    spriteBatch.Draw(this.sprite, RockPos, null, new Color(255, 255, 255, this.objectAlpha), rotation, origin, scale, SpriteEffects.None, Depth - 0.02f);
+                    spriteBatch.Draw(this.sprite, RockPos, null, new Color(255, 255, 255, (int)this.objectAlpha), rotation, origin, scale, SpriteEffects.None, Depth - 0.02f);
                 }
             }
         }

@@ -386,9 +386,9 @@ namespace JohnnyOutlaw
                 {
                     Rectangle ChainRect = new Rectangle((int)position.X, (int)position.Y + spriteHeight / 4, spriteWidth, (int)(spriteHeight * 2.8 / 4));
                     Vector2 LockPos = new Vector2(ChainRect.Center.X - Lock.Width / 2, ChainRect.Center.Y - Lock.Height / 2);
-                    spriteBatch.Draw(Chains, ChainRect, null, new Color(255, 255, 255, alpha),
+                    spriteBatch.Draw(Chains, ChainRect, null, new Color(255, 255, 255, (int)alpha),
                         0, Vector2.Zero, SpriteEffects.None, Depth - 0.000001f);
-                    spriteBatch.Draw(Lock, LockPos, null, new Color(255, 255, 255, alpha),
+                    spriteBatch.Draw(Lock, LockPos, null, new Color(255, 255, 255, (int)alpha),
                         0, Vector2.Zero, 1, SpriteEffects.None, Depth - 0.0000011f);
                 }
             }

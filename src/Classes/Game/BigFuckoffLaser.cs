@@ -324,7 +324,7 @@ namespace JohnnyOutlaw
                     depth = Events.FindDepth(bottomPos.Y);
                 }
                 else depth = Events.FindDepth(center.Y);
-                spriteBatch.Draw(laserSprite, new Rectangle((int)(center.X + movementTrack.X), (int)(center.Y + movementTrack.Y), actualMaxDistance, (int)Width), null, new Color(255, 255, 255, alpha), rotation, new Vector2(0, laserSprite.Height / 2), SpriteEffects.None, depth);
+                spriteBatch.Draw(laserSprite, new Rectangle((int)(center.X + movementTrack.X), (int)(center.Y + movementTrack.Y), actualMaxDistance, (int)Width), null, new Color(255, 255, 255, (int)alpha), rotation, new Vector2(0, laserSprite.Height / 2), SpriteEffects.None, depth);
             }
 
             if (isCharging)

@@ -27,7 +27,7 @@ namespace JohnnyOutlaw
         private Controls controls;
         private Background theBackground;
 
-        public Respawner(List<Enemies> RespawnEnemies, double respawnTime, bool synched, MyGameTime gameTime, ref List<Enemies> theEnemies, ref SpriteHolder sprites, ref List<HitObjects> objects, EventHolder events, ref Player theplayer, ref Controls thecontrols, ref Background thebackground, Vector2 movementTrack, bool on)
+        public Respawner(List<Enemies> RespawnEnemies, double respawnTime, bool synched, MyGameTime gameTime, ref List<Enemies> theEnemies, ref SpriteHolder sprites, ref List<HitObjects> objects, EventHolder events, ref Player theplayer, ref Controls thecontrols, ref Background thebackground, Vector2 movementTrack, bool on = false)
         {
             SynchSpawn = synched;
             Johnny = theplayer;

@@ -232,7 +232,7 @@ namespace JohnnyOutlaw
                     CheckJobs.Draw(spriteBatch);
                     RestartLevel.Draw(spriteBatch);
 
-                    spriteBatch.Draw(pixel, viewportRect, null, new Color(47, 79, 79, Alpha), 0, Vector2.Zero, SpriteEffects.None, 0.0111f);
+                    spriteBatch.Draw(pixel, viewportRect, null, new Color(47, 79, 79, (int)Alpha), 0, Vector2.Zero, SpriteEffects.None, 0.0111f);
                     
                     ExitButton.Draw(spriteBatch);
                     ViewControls.Draw(spriteBatch);
@@ -246,7 +246,7 @@ namespace JohnnyOutlaw
                 case PauseScreen.Task:
                     theInterface.FadeInterface(255, 0, gameTime);
                     textPos = new Vector2(viewportRect.X + viewportRect.Width / 9, viewportRect.Y + viewportRect.Height / 4);
-                    spriteBatch.Draw(pixel, viewportRect, null, new Color(47, 79, 79, Alpha));
+                    spriteBatch.Draw(pixel, viewportRect, null, new Color(47, 79, 79, (int)Alpha));
 
                     BackButton.Draw(spriteBatch);
                     spriteBatch.End();
@@ -270,21 +270,21 @@ namespace JohnnyOutlaw
                 case PauseScreen.Death:
                     if (theControls.Difficulty == 1)
                     {
-                        spriteBatch.Draw(Sprites.DeathScreen, viewportRect, null, new Color(128, 128, 128, Alpha), 0, Vector2.Zero, SpriteEffects.None, 0.0111f);
+                        spriteBatch.Draw(Sprites.DeathScreen, viewportRect, null, new Color(128, 128, 128, (int)Alpha), 0, Vector2.Zero, SpriteEffects.None, 0.0111f);
                     }
                     else
                     {
-                        spriteBatch.Draw(Sprites.BoyDeathScreen, viewportRect, null, new Color(128, 128, 128, Alpha), 0, Vector2.Zero, SpriteEffects.None, 0.0111f);
+                        spriteBatch.Draw(Sprites.BoyDeathScreen, viewportRect, null, new Color(128, 128, 128, (int)Alpha), 0, Vector2.Zero, SpriteEffects.None, 0.0111f);
                     }
                     break;
                 case PauseScreen.PostDeath:
                     if (theControls.Difficulty == 1)
                     {
-                        spriteBatch.Draw(Sprites.DeathScreen, viewportRect, null, new Color(128, 128, 128, Alpha), 0, Vector2.Zero, SpriteEffects.None, 0.0111f);
+                        spriteBatch.Draw(Sprites.DeathScreen, viewportRect, null, new Color(128, 128, 128, (int)Alpha), 0, Vector2.Zero, SpriteEffects.None, 0.0111f);
                     }
                     else
                     {
-                        spriteBatch.Draw(Sprites.BoyDeathScreen, viewportRect, null, new Color(128, 128, 128, Alpha), 0, Vector2.Zero, SpriteEffects.None, 0.0111f);
+                        spriteBatch.Draw(Sprites.BoyDeathScreen, viewportRect, null, new Color(128, 128, 128, (int)Alpha), 0, Vector2.Zero, SpriteEffects.None, 0.0111f);
                     }
 
                     if(Retry.CheckClick(theControls.mouseState))
@@ -307,11 +307,11 @@ namespace JohnnyOutlaw
                 case PauseScreen.Victory:
                     if (theControls.Difficulty == 1)
                     {
-                        spriteBatch.Draw(Sprites.VictoryScreen, viewportRect, null, new Color(255, 255, 240, Alpha), 0, Vector2.Zero, SpriteEffects.None, 0.0111f);
+                        spriteBatch.Draw(Sprites.VictoryScreen, viewportRect, null, new Color(255, 255, 240, (int)Alpha), 0, Vector2.Zero, SpriteEffects.None, 0.0111f);
                     }
                     else
                     {
-                        spriteBatch.Draw(Sprites.BoyVictoryScreen, viewportRect, null, new Color(255, 255, 240, Alpha), 0, Vector2.Zero, SpriteEffects.None, 0.0111f);
+                        spriteBatch.Draw(Sprites.BoyVictoryScreen, viewportRect, null, new Color(255, 255, 240, (int)Alpha), 0, Vector2.Zero, SpriteEffects.None, 0.0111f);
                     }
                     break;
                 case PauseScreen.Stats:
@@ -344,11 +344,11 @@ namespace JohnnyOutlaw
 
                     if (NewUnlock)
                     {
-                        spriteBatch.Draw(Sprites.UnlockIcon, new Vector2(310, 440), null, new Color(255, 255, 255, Alpha), 0, Vector2.Zero, 1f, default(SpriteEffects), 0.0011f);
+                        spriteBatch.Draw(Sprites.UnlockIcon, new Vector2(310, 440), null, new Color(255, 255, 255, (int)Alpha), 0, Vector2.Zero, 1f, default(SpriteEffects), 0.0011f);
                     }
                     else
                     {
-                        spriteBatch.Draw(Sprites.LockIcon, new Vector2(310, 440), null, new Color(255, 255, 255, Alpha), 0, Vector2.Zero, 1f, default(SpriteEffects), 0.0011f);
+                        spriteBatch.Draw(Sprites.LockIcon, new Vector2(310, 440), null, new Color(255, 255, 255, (int)Alpha), 0, Vector2.Zero, 1f, default(SpriteEffects), 0.0011f);
                     }
 
                     
@@ -365,11 +365,11 @@ namespace JohnnyOutlaw
                     {
                         if (RatingTimer + (float)i / 2 + 1 <= gameTime)
                         {
-                            spriteBatch.Draw(Sprites.RatingStar, spot, null, new Color(255, 255, 255, Alpha), 0, Vector2.Zero, 1f, default(SpriteEffects), 0.0011f);
+                            spriteBatch.Draw(Sprites.RatingStar, spot, null, new Color(255, 255, 255, (int)Alpha), 0, Vector2.Zero, 1f, default(SpriteEffects), 0.0011f);
                             spot.X += (Sprites.RatingStar.Width + 10);
                         }
                     }
-                    spriteBatch.Draw(Sprites.StatScreenBG, viewportRect, null, new Color(255, 255, 255, Alpha), 0, Vector2.Zero, default(SpriteEffects), 0.0111f);
+                    spriteBatch.Draw(Sprites.StatScreenBG, viewportRect, null, new Color(255, 255, 255, (int)Alpha), 0, Vector2.Zero, default(SpriteEffects), 0.0111f);
                     HitsTaken.Draw(0, spriteBatch);
                     EnemiesKilled.Draw(0, spriteBatch);
                     HostagesTaken.Draw(0, spriteBatch);
@@ -424,7 +424,7 @@ namespace JohnnyOutlaw
                 break;
                 case PauseScreen.SaveScreen:
                     theInterface.FadeInterface(255, 0, gameTime);
-                    spriteBatch.Draw(pixel, viewportRect, null, new Color(47, 79, 79, Alpha), 0, Vector2.Zero, SpriteEffects.None, 0.0111f);
+                    spriteBatch.Draw(pixel, viewportRect, null, new Color(47, 79, 79, (int)Alpha), 0, Vector2.Zero, SpriteEffects.None, 0.0111f);
                     if (SaveButton.CheckClick(theControls.mouseState))
                     {
                         theControls.Events.LevelComplete = true;
@@ -448,7 +448,7 @@ namespace JohnnyOutlaw
                     {
                         currentScreen = PauseScreen.Base;
                     }
-                    spriteBatch.Draw(pixel, viewportRect, null, new Color(47, 79, 79, Alpha), 0, Vector2.Zero, SpriteEffects.None, 0.0111f);
+                    spriteBatch.Draw(pixel, viewportRect, null, new Color(47, 79, 79, (int)Alpha), 0, Vector2.Zero, SpriteEffects.None, 0.0111f);
                     Johnny.Inventory.Draw(theControls.mouseState, spriteBatch);
                     BackButton.Draw(spriteBatch);
                 break;
@@ -475,7 +475,7 @@ namespace JohnnyOutlaw
                         MissionTabs[k].Draw(spriteBatch);
                     }
 
-                    spriteBatch.Draw(pixel, viewportRect, null, new Color(47, 79, 79, Alpha), 0, Vector2.Zero, SpriteEffects.None, 0.0111f);
+                    spriteBatch.Draw(pixel, viewportRect, null, new Color(47, 79, 79, (int)Alpha), 0, Vector2.Zero, SpriteEffects.None, 0.0111f);
                     break;
             }
             return currentScreen;

@@ -288,7 +288,7 @@ namespace JohnnyOutlaw
                             if (wasCollidingJohnny && wasJumping)
                             {
                                 Johnny.KickKnockBack(center);
-                                theControls.SetMode(Controls.controlMode.cinematicWait, theControls.LevelSelect);
+                                theControls.SetMode(4, theControls.LevelSelect);
                                 Johnny.Jump(gameTime);
                                 velocity = Vector2.Zero;
                                 if (Johnny.hasGeorge)

@@ -8,7 +8,7 @@ namespace JohnnyOutlaw
     class NickTDSBullet : Bullet
     {
         private MySprite MyBulletSprite;
-        public NickTDSBullet(Texture2D loadedTexture, Vector2 startPos, Vector2 endPos, bool isGood, int dam, Vector2 OMT, double gameTime, float scale, int speed)
+        public NickTDSBullet(Texture2D loadedTexture, Vector2 startPos, Vector2 endPos, bool isGood, float dam, Vector2 OMT, double gameTime, float scale, int speed)
             :base()
         {
             Elevation = 20;
@@ -24,7 +24,7 @@ namespace JohnnyOutlaw
             fistbullet = false;
             originalMovementTrack = OMT;
             traveltime = gameTime + traveltimeConst;
-            Damage = dam;
+            Damage = (int)dam;
             sightBullet = false;
 
             this.speed = speed;

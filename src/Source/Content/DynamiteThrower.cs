@@ -250,10 +250,10 @@ namespace JohnnyOutlaw
                 }
                 else if (DynaOut > 0 && ((isThrowing && i < DynaOut + Ammo + 1) || (!isThrowing && i < DynaOut + Ammo)))
                 {              
-                    spriteBatch.Draw(sprites.DynamiteIcon, new Vector2(dynaIconPos.X + i * 50, dynaIconPos.Y), null, new Color(255, 255, 255, colorPercentage), 0, Vector2.Zero, 1f, SpriteEffects.None, 0.03f);
+                    spriteBatch.Draw(sprites.DynamiteIcon, new Vector2(dynaIconPos.X + i * 50, dynaIconPos.Y), null, new Color(255, 255, 255, (int)colorPercentage), 0, Vector2.Zero, 1f, SpriteEffects.None, 0.03f);
                     if (DynaCountdownOut > 0 && ((isThrowing && i < DynaCountdownOut + Ammo + 1) || (!isThrowing && i < DynaCountdownOut + Ammo)))
                     {
-                        spriteBatch.Draw(sprites.DynamiteFuseIcon, new Vector2((dynaIconPos.X + i * 50), dynaIconPos.Y - 30), null, new Color(255, 255, 255, colorPercentage), 0f, Vector2.Zero, 1f, SpriteEffects.None, 0.025f);
+                        spriteBatch.Draw(sprites.DynamiteFuseIcon, new Vector2((dynaIconPos.X + i * 50), dynaIconPos.Y - 30), null, new Color(255, 255, 255, (int)colorPercentage), 0f, Vector2.Zero, 1f, SpriteEffects.None, 0.025f);
                     }
 
                 }

@@ -73,7 +73,7 @@ namespace JohnnyOutlaw
             Objects.Add(new ExplodableObject(Sprites.CoyoteSign, new Vector2(Background.GetX(9) + 40, Background.GetY(101) + 40), ref Events, ref gameTime));
             
             Dialogues = new DialogueQueue(ref controls, ref Johnny, viewportRect);
-            Dialogues.Add(new Dialogue(1, ref Sprites,false));
+            Dialogues.Add(new Dialogue(1, ref Sprites,false, Color.White));
             Dialogues.Add(new InterfaceCommands(ref Interface, "- Coyote Canyon -",4));
            
            

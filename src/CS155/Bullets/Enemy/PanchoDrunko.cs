@@ -439,7 +439,7 @@ namespace JohnnyOutlaw
 
                                     FiredBullets.Add(new ForceBullet(bulletSprite, center, Johnny.center, false, ref theEnemies, ref Johnny, ref theControls, 0, movementTrack, gameTime));
                                     FiredBullets[FiredBullets.Count - 1].velocity = (FiredBullets[FiredBullets.Count - 1].velocity / FiredBullets[FiredBullets.Count - 1].speed) * 4;
-                                    FiredBullets[FiredBullets.Count - 1].Reset(LifeConst: 1);
+                                    FiredBullets[FiredBullets.Count - 1].Reset(1);
 
                                     if (fireNumber >= 15)
                                     {

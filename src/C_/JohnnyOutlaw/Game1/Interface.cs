@@ -198,7 +198,7 @@ namespace JohnnyOutlaw
             BarRectangle = new Rectangle(0, 0, VPRect.Width, 0);
             Sprites = sprites;
             alpha = 255;
-            InterfaceColor = new Color(255, 255, 255, alpha);
+            InterfaceColor = new Color(255, 255, 255, (int)alpha);
             SurplusBarColor = new Color(255, 255, 255, 100);
             LevelNamePos = new Vector2(VPRect.Width/5, VPRect.Height/3);
             theTimer = new Timer(new Vector2(VPRect.Width / 2, VPRect.Height / 2), ref Sprites);
@@ -253,7 +253,7 @@ namespace JohnnyOutlaw
 
         public void AddText(string text, double duration, double gameTime)
         {
-            LevelName = new DisplayText(text, ref Sprites.spriteFontLevelName, ref Sprites, LevelNamePos, new Color(Color.NavajoWhite.R, Color.NavajoWhite.G, Color.NavajoWhite.B, 0), true, 0.0089f);
+            LevelName = new DisplayText(text, ref Sprites.spriteFontLevelName, ref Sprites, LevelNamePos, new Color(Color.NavajoWhite.R, Color.NavajoWhite.G, Color.NavajoWhite.B, (byte)0), true, 0.0089f);
             LevelName.FadeText((byte)240, 2, gameTime);
             LevelName.AddColorBack(1, 2, Color.Black);
             if (duration != 0)
@@ -453,7 +453,7 @@ namespace JohnnyOutlaw
 
                 }
                 Rectangle TipRec = new Rectangle((int)KeyOriginPos.X - 125, (int)KeyOriginPos.Y - 50, 250, CurrentKeyImage.Height + 130);
-                spriteBatch.Draw(Sprites.Talkbox, TipRec, null, new Color(255, 255, 255, TipAlpha), 0.0f, Vector2.Zero, SpriteEffects.None, 0.0071f);
+                spriteBatch.Draw(Sprites.Talkbox, TipRec, null, new Color(255, 255, 255, (int)TipAlpha), 0.0f, Vector2.Zero, SpriteEffects.None, 0.0071f);
                 Vector2 TipPos = new Vector2(((int)KeyOriginPos.X - (float)Sprites.spriteFont.MeasureString(TipText).X / 2), TipRec.Y + TipRec.Height - 70);
                 spriteBatch.DrawString(Sprites.spriteFont, TipText, TipPos, Color.Black, 0, Vector2.Zero, 1, SpriteEffects.None, 0.0068f);
 
@@ -482,8 +482,8 @@ namespace JohnnyOutlaw
                 Vector2 TipPosText = new Vector2(TipPos.X + Sprites.Tipbox.Width / 2 - Sprites.spriteFont.MeasureString(TipText).X / 2, TipPos.Y + Sprites.Tipbox.Height / 2 - Sprites.spriteFont.MeasureString(TipText).Y / 2);
                 Vector2 TipDimension = Sprites.spriteFont.MeasureString(TipText);
                 Rectangle TipRec = new Rectangle((int)TipPosText.X - 20, (int)TipPos.Y, (int)TipDimension.X + 40, Sprites.Tipbox.Height);
-                spriteBatch.Draw(Sprites.Tipbox, TipRec, null, new Color(255, 255, 255, TipAlpha), 0.0f, Vector2.Zero,  SpriteEffects.None, 0.007f);
-                spriteBatch.DrawString(Sprites.spriteFont, TipText, TipPosText, new Color(0, 0, 0, TipAlpha));
+                spriteBatch.Draw(Sprites.Tipbox, TipRec, null, new Color(255, 255, 255, (int)TipAlpha), 0.0f, Vector2.Zero,  SpriteEffects.None, 0.007f);
+                spriteBatch.DrawString(Sprites.spriteFont, TipText, TipPosText, new Color(0, 0, 0, (int)TipAlpha));
                 }
                 #endregion
             }
@@ -781,7 +781,7 @@ namespace JohnnyOutlaw
                     }
                     else
                     {
-                        spriteBatch.Draw(Sprites.pixel, new Rectangle(37 + Sprites.BarEnd.Width, 550, width, 24), null, new Color(128, 0, 0, InterfaceColor.A), 0, Vector2.Zero, SpriteEffects.None, 0.0300001f);
+                        spriteBatch.Draw(Sprites.pixel, new Rectangle(37 + Sprites.BarEnd.Width, 550, width, 24), null, new Color(128, 0, 0, (int)InterfaceColor.A), 0, Vector2.Zero, SpriteEffects.None, 0.0300001f);
                     }
                 }
                 spriteBatch.Draw(Sprites.BarBorder, new Vector2(77, 547), null, InterfaceColor, 0.0f, Vector2.Zero, 1, SpriteEffects.None, 0.01f);
@@ -994,7 +994,7 @@ namespace JohnnyOutlaw
                 if (progressionValue >= 0.75)
                 {
                     alpha = (byte)(((progressionValue - 0.75) / 0.25) * 255);
-                    spriteBatch.Draw(TimerBar4, Pos, null, new Color(255, 255, 255, alpha), 0.0f, Vector2.Zero, 1, SpriteEffects.None, 0.03f);
+                    spriteBatch.Draw(TimerBar4, Pos, null, new Color(255, 255, 255, (int)alpha), 0.0f, Vector2.Zero, 1, SpriteEffects.None, 0.03f);
                     spriteBatch.Draw(TimerBar3, Pos, null, new Color(255, 255, 255, 255), 0.0f, Vector2.Zero, 1, SpriteEffects.None, 0.03f);
                     spriteBatch.Draw(TimerBar2, Pos, null, new Color(255, 255, 255, 255), 0.0f, Vector2.Zero, 1, SpriteEffects.None, 0.03f);
                     spriteBatch.Draw(TimerBar1, Pos, null, new Color(255, 255, 255, 255), 0.0f, Vector2.Zero, 1, SpriteEffects.None, 0.03f);
@@ -1002,20 +1002,20 @@ namespace JohnnyOutlaw
                 else if (progressionValue >= 0.5)
                 {
                     alpha = (byte)(((progressionValue - 0.5) / 0.25) * 255);
-                    spriteBatch.Draw(TimerBar3, Pos, null, new Color(255, 255, 255, alpha), 0.0f, Vector2.Zero, 1, SpriteEffects.None, 0.03f);
+                    spriteBatch.Draw(TimerBar3, Pos, null, new Color(255, 255, 255, (int)alpha), 0.0f, Vector2.Zero, 1, SpriteEffects.None, 0.03f);
                     spriteBatch.Draw(TimerBar2, Pos, null, new Color(255, 255, 255, 255), 0.0f, Vector2.Zero, 1, SpriteEffects.None, 0.03f);
                     spriteBatch.Draw(TimerBar1, Pos, null, new Color(255, 255, 255, 255), 0.0f, Vector2.Zero, 1, SpriteEffects.None, 0.03f);
                 }
                 else if (progressionValue >= 0.25)
                 {
                     alpha = (byte)(((progressionValue - 0.25) / 0.25) * 255);
-                    spriteBatch.Draw(TimerBar2, Pos, null, new Color(255, 255, 255, alpha), 0.0f, Vector2.Zero, 1, SpriteEffects.None, 0.03f);
+                    spriteBatch.Draw(TimerBar2, Pos, null, new Color(255, 255, 255, (int)alpha), 0.0f, Vector2.Zero, 1, SpriteEffects.None, 0.03f);
                     spriteBatch.Draw(TimerBar1, Pos, null, new Color(255, 255, 255, 255), 0.0f, Vector2.Zero, 1, SpriteEffects.None, 0.03f);
                 }
                 else
                 {
                     alpha = (byte)((progressionValue / 0.25) * 255);
-                    spriteBatch.Draw(TimerBar1, Pos, null, new Color(255, 255, 255, alpha), 0.0f, Vector2.Zero, 1, SpriteEffects.None, 0.03f);
+                    spriteBatch.Draw(TimerBar1, Pos, null, new Color(255, 255, 255, (int)alpha), 0.0f, Vector2.Zero, 1, SpriteEffects.None, 0.03f);
                 }
 
             }

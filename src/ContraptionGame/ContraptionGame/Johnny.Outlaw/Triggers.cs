@@ -26,7 +26,7 @@ namespace JohnnyOutlaw
         public Texture2D sprite;
         public bool fade = true;
 
-        public Trigger(Rectangle triggerRect, bool repeat)
+        public Trigger(Rectangle triggerRect, bool repeat = false)
         {
             TriggerRect = triggerRect;
             repeatable = repeat;

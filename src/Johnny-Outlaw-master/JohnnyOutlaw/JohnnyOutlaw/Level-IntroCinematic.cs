@@ -37,7 +37,7 @@ namespace JohnnyOutlaw
             this.controls = controls;
             this.Interface = Interface;
 
-            ScreenCode = (int)CinematicCode.CrowdScene;
+            ScreenCode = (int)Screens.IntroCine;
             completed = false;
         }
 
@@ -267,7 +267,7 @@ namespace JohnnyOutlaw
             if (!Dialogues.isRunning())
             {
                 completed = true;
-                controls.SetMode(GameMode.Game, controls.LevelSelect);
+                controls.SetMode(1, controls.LevelSelect);
                 controls.myGameTime.Unpause();
                 controls.exitlevel = true;
             }

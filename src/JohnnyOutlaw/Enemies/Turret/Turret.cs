@@ -112,7 +112,7 @@ namespace JohnnyOutlaw
                 ignoreBullets = true;
                 if (theAlarm.alreadyTriggered)
                 {
-                    SpriteSheet.Animate();
+                    SpriteSheet.Animate(0, false);
                     SpriteSheet.SetDefaultImage(3, 1);
                     ignoreBullets = false;
                     alerted = true;
@@ -137,7 +137,7 @@ namespace JohnnyOutlaw
                                 Events.EnemyShoots.Trigger(center + movementTrack, EnemyType.Thug);
                                 FiredBullets.Add(new Bullet(Sprites.enemyBullet, center + movementTrack, TargetPos + movementTrack,
                                 false, 1, movementTrack, gameTime.totalSeconds));
-                                GunSmoke.Animate();
+                                GunSmoke.Animate(0, false);
                                 FiringNumber++;
                                 FiringTimer = (float)gameTime.totalSeconds + FiringTime;
                                 if(FiringNumber > 4)
@@ -155,7 +155,7 @@ namespace JohnnyOutlaw
             if(HP <= 0 && alive)
             {
                 alive = false;
-                SpriteSheet.ReverseAnimate();
+                SpriteSheet.ReverseAnimate(0, false);
                 SpriteSheet.SetDefaultImage(1, 1);
                 EnemyRing.changeAlpha(0, 0.5, gameTime.totalSeconds);
             }

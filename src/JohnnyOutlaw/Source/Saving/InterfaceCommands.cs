@@ -42,7 +42,7 @@ namespace JohnnyOutlaw
 			Drawable = false;
 		}
 
-		public InterfaceCommands(ref Interface Interface, int BlackBarHeight, double BBduration)
+		public InterfaceCommands(ref Interface Interface, int BlackBarHeight, double BBduration = 0)
 		{
 			BlackBar = true;
 			blackBarHeight = BlackBarHeight;
@@ -55,7 +55,7 @@ namespace JohnnyOutlaw
 			Drawable = false;
 		}
 
-		public InterfaceCommands(ref Interface Interface, double Duration, string tipText, bool Top)
+		public InterfaceCommands(ref Interface Interface, double Duration, string tipText, bool Top = false)
 		{
 			TipText = tipText;
 			TipTexter = true;
@@ -69,7 +69,7 @@ namespace JohnnyOutlaw
 			TopText = Top;
 		}
 
-		public InterfaceCommands(ref Interface Interface, KeyBinding aKey, double Duration, string tipText, bool Top)
+		public InterfaceCommands(ref Interface Interface, KeyBinding aKey, double Duration, string tipText, bool Top = false)
 		{
 			TipText = tipText;
 			KeyTutorial = true;
@@ -84,7 +84,7 @@ namespace JohnnyOutlaw
 			TopText = Top;
 		}
 
-		public InterfaceCommands(ref Interface Interface, byte TargetAlpha, double Fduration)
+		public InterfaceCommands(ref Interface Interface, byte TargetAlpha, double Fduration = 0)
 		{
 			FadeInterface = true;
 			targetAlpha = TargetAlpha;

@@ -121,7 +121,7 @@ namespace JohnnyOutlaw
             BossTrigger.HighlightTrigger(Color.White, Sprites.pixel);
 
             //spawns the boss
-            theEnemies.Add(TrainBoss = new DoomTrain(ref Sprites, 100, Background.GetCoordinate(28, 2.5), movementTrack, ref Events, ref theEnemies, ref myGameTime));
+            theEnemies.Add(TrainBoss = new DoomTrain(ref Sprites, 100, Background.GetCoordinate(28, 2.5), movementTrack, ref Events, ref theEnemies, ref myGameTime, controls.Difficulty));
 
             //sets up dialogues
             Dialogues = new DialogueQueue(ref controls, ref Johnny, viewportRect);

@@ -49,7 +49,7 @@ namespace JohnnyOutlaw
 
                 if (SelectedItem == Sarsaparilla)
                 {
-                    events.EnergyRecovery.Trigger();
+                    events.EnergyRecovery.Trigger(Vector2.Zero, EnemyType.LongRange);
                     Johnny.hasSarsaparilla = true;
                     Johnny.hasDoubleGun = false;
                     Johnny.buffDuration = 30;
@@ -284,7 +284,7 @@ namespace JohnnyOutlaw
                                 1f, SpriteEffects.None, depth);
 
                     starrotation += 0.05f;
-                    Starburst.Draw(new Vector2(itemRect.X, itemRect.Y), depth - 0.000009f, starrotation, new Vector2(Starburst.spriteWidth / 2, Starburst.spriteHeight / 2), spriteBatch);
+                    Starburst.Draw(new Vector2(itemRect.X, itemRect.Y), depth - 0.000009f, starrotation, new Vector2(Starburst.spriteWidth / 2, Starburst.spriteHeight / 2), spriteBatch, 0);
                 }
 
                 if (itemRect.Contains(new Point(mouseState.X, mouseState.Y)) && mouseState.LeftButton == ButtonState.Pressed)

@@ -388,7 +388,7 @@ namespace JohnnyOutlaw
                     ShadowRect.X -= Math.Abs((ShadowRect.Width - CollisionRect.Width) / 2);
                 }
 
-                spriteBatch.Draw(Sprites.dropshadow, ShadowRect, null, new Color(255, 255, 255, (byte)shadowAlpha), 0.0f, Vector2.Zero, SpriteEffects.None, Depth + 0.0002f);
+                spriteBatch.Draw(Sprites.dropshadow, ShadowRect, null, new Color(255, 255, 255, (int)(byte)shadowAlpha), 0.0f, Vector2.Zero, SpriteEffects.None, Depth + 0.0002f);
             }
         }
         public MovingObjects()

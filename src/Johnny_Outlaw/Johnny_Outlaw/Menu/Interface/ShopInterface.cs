@@ -10,6 +10,7 @@ namespace JohnnyOutlaw
 {
     enum ShopType
     {
+        None,
         TradingPost,
         Gunsmith
     }

@@ -56,7 +56,7 @@ namespace JohnnyOutlaw
         {
         }
         //Constructor for character talking
-        public Dialogue(Character CharacterPic, string theText, double DurationSec, ref SpriteHolder sprites, bool Skippable)
+        public Dialogue(Character CharacterPic, string theText, double DurationSec, ref SpriteHolder sprites, bool Skippable = true)
         {
             Drawable = true;
             this.isSkippable = Skippable;
@@ -82,7 +82,7 @@ namespace JohnnyOutlaw
             Text3 = Strings[2];
         }
         //Constructor for character talking + emotion
-        public Dialogue(Character CharacterPic, Emotion emotion, string theText, double DurationSec, ref SpriteHolder sprites, bool Skippable)
+        public Dialogue(Character CharacterPic, Emotion emotion, string theText, double DurationSec, ref SpriteHolder sprites, bool Skippable = true)
         {
             Drawable = true;
             this.isSkippable = Skippable;

@@ -273,7 +273,7 @@ namespace JohnnyOutlaw
                 this.controls.AutoReload = true;
                 this.Dialogues.Add(new InterfaceCommands(ref this.Interface, 10.0, "Press \"" + this.controls.keyDatabase.WeaponSwap.Key.ToString() + "\" to Switch Weapons", false));
             }
-            if ((((!this.Dialogues.isRunning() && this.LearnToShoot.finished) && (this.Johnny.currentWeapon.thisWeapon == Weapon.WeaponList.NormalGun)) && !this.LearnToShoot.alreadyTriggered))
+            if ((((!this.Dialogues.isRunning() && this.LearnToShoot.finished) && (this.Johnny.currentWeapon.thisWeapon == Weapons.WeaponTypes.revolver)) && !this.LearnToShoot.alreadyTriggered))
             {
                 this.LearnToShoot.alreadyTriggered = true;
                 this.Dialogues.Add(new Dialogue(Character.Johnny, Emotion.Happy, "She's looking good alright.", 8.0, ref this.Sprites, true));
