@@ -76,6 +76,13 @@ namespace JohnnyOutlaw
             Locations.Add(Town = new MapLocation(ref Sprites, new Vector2(500, 400), "Town", Screens.Town, true));
             Locations.Add(new MapLocation(ref Sprites, new Vector2(20, 230), "Hideout", Screens.DesertHideout, true));
             Locations.Add(new MapLocation(ref Sprites, new Vector2(50, 230), "Train", Screens.TrainHeist, true));
+            Locations.Add(new MapLocation(ref Sprites, new Vector2(620, 120), "Desert Shootout", Screens.DesertShootout));
+            Locations.Add(new MapLocation(ref Sprites, new Vector2(700, 120), "Cowboyopolis", Screens.GoingToTown));
+            Locations.Add(new MapLocation(ref Sprites, new Vector2(620, 200), "Bank Heist", Screens.BankHeist));
+            Locations.Add(new MapLocation(ref Sprites, new Vector2(700, 200), "Fort Talon", Screens.FortTalon));
+            Locations.Add(new MapLocation(ref Sprites, new Vector2(620, 280), "The Bone Orchard", Screens.BoneOrchard));
+            Locations.Add(new MapLocation(ref Sprites, new Vector2(700, 280), "Coyote Canyon", Screens.CoyoteCanyon));
+            Locations.Add(new MapLocation(ref Sprites, new Vector2(620, 360), "Saloon Brawl", Screens.Saloon));
             MainLevels[0].available = true;
             previousLevel = MainLevels[0];
             previousLevelNum = 2;

@@ -175,6 +175,13 @@ namespace JohnnyOutlaw
                             currentPage = ScreenPage.Load;
                         }
                     }
+                    //click the debug area: the game in tester mode
+                    if (DebugButton.Contains(controls.mousePos) && controls.mouseState.LeftButton == ButtonState.Pressed)
+                    {
+                        isTesterMode = true;
+                        controls.Testermode = true;
+                        currentPage = ScreenPage.Load;
+                    }
                     //click exit button
                     if (Crosshairs.Intersects(ExitButton))
                     {
