@@ -48,6 +48,7 @@ namespace JohnnyOutlaw
             Johnny.onHorse = true;
             myGameTime = gameTime;
             viewportRect = new Rectangle(0, 0, graphics.GraphicsDevice.Viewport.Width, graphics.GraphicsDevice.Viewport.Height);
+            theTasks = new Tasks(Sprites, viewportRect, ref Johnny, ref Interface);
 
             controls.SetMode(1, ScreenCode);
             

@@ -384,10 +384,10 @@ namespace JohnnyOutlaw
                 duckSegments.Add(helpTalk);
                 duckTalk.Add(new DialogueBranch(ref this.DuckEvent, duckSegments, ref this.Dialogues, ref this.Events));
                 this.DuckStartEnemy.makeUsable(duckTalk, ref this.Dialogues);
-                if (this.completed && !this.Dialogues.isRunning())
-                {
-                    base.Complete(ref this.controls, ref this.Events);
-                }
+            }
+            if (this.completed && !this.Dialogues.isRunning())
+            {
+                base.Complete(ref this.controls, ref this.Events);
             }
         }
     }
