@@ -13,27 +13,40 @@ namespace JohnnyOutlaw.Tests
     sealed class GameDriver : IDisposable
     {
         public Game1 Game;
-        Thread thread;
+        ManualResetEventSlim done;
         Exception failure;
         public bool Exited;
         Point origin;
 
+        // MonoGame keeps to the thread that made its first game, so every game of the run is made and run on this one
+        static System.Collections.Concurrent.BlockingCollection<Action> gameThreadWork = new System.Collections.Concurrent.BlockingCollection<Action>();
+        static GameDriver()
+        {
+            new Thread(() => { foreach (Action work in gameThreadWork.GetConsumingEnumerable()) work(); }) { IsBackground = true }.Start();
+        }
+
         public GameDriver()
         {
-            thread = new Thread(() =>
+            Game1 game = null;
+            done = new ManualResetEventSlim();
+            gameThreadWork.Add(() =>
             {
                 try
                 {
-                    Game = new Game1();
-                    Game.Run();
+                    game = new Game1();
+                    Game = game;
+                    game.Run();
                     Exited = true;
                 }
                 catch (Exception e)
                 {
                     failure = e;
                 }
+                finally
+                {
+                    done.Set();
+                }
             });
-            thread.Start();
             WaitFor(() => Game != null && Game.screen != null && Seconds > 0.5, 60);
             origin = Game.Window.ClientBounds.Location;
             Move(400, 300);
@@ -171,9 +184,7 @@ namespace JohnnyOutlaw.Tests
         {
             if (Game != null && Game.screen != null)
                 Game.screen.makeMeExit = true;
-            thread.Join(TimeSpan.FromSeconds(20));
-            if (Game != null)
-                Game.Dispose();
+            done.Wait(TimeSpan.FromSeconds(20));
         }
     }
 }
