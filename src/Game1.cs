@@ -25,6 +25,7 @@ namespace JohnnyOutlaw
             graphics.PreferredBackBufferHeight = 600;
             Content.RootDirectory = "Content";
             IsMouseVisible = false;
+            MaxElapsedTime = TargetElapsedTime; //one Update for each Draw, which finishes the screen changes Update starts
         }
 
         protected override void LoadContent()

@@ -96,6 +96,7 @@ namespace JohnnyOutlaw
         {
             bridge1 = false;
             completed = false;
+            SassoonBoss = null;
             base.Initialize(graphics, ref gameTime);
 
             Background = new Background(Sprites.TileLoader, new MapReader().ReadIn("TrainHeist"), ref Objects, graphics, Events);

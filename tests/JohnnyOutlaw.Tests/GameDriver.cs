@@ -12,44 +12,69 @@ namespace JohnnyOutlaw.Tests
     /// </summary>
     sealed class GameDriver : IDisposable
     {
-        public Game1 Game;
-        ManualResetEventSlim done;
-        Exception failure;
-        public bool Exited;
+        // One game serves the whole run: MonoGame keeps to the thread that made its first game, and a second GL
+        // window in the same process trips an X error once the first is gone. Each driver takes the game back to
+        // the title first.
+        static Game1 game;
+        static Exception failure;
+        static bool exited;
+        public Game1 Game { get { return game; } }
+        public bool Exited { get { return exited; } }
         Point origin;
-
-        // MonoGame keeps to the thread that made its first game, so every game of the run is made and run on this one
-        static System.Collections.Concurrent.BlockingCollection<Action> gameThreadWork = new System.Collections.Concurrent.BlockingCollection<Action>();
-        static GameDriver()
-        {
-            new Thread(() => { foreach (Action work in gameThreadWork.GetConsumingEnumerable()) work(); }) { IsBackground = true }.Start();
-        }
 
         public GameDriver()
         {
-            Game1 game = null;
-            done = new ManualResetEventSlim();
-            gameThreadWork.Add(() =>
+            if (game == null)
             {
-                try
+                new Thread(() =>
                 {
-                    game = new Game1();
-                    Game = game;
-                    game.Run();
-                    Exited = true;
-                }
-                catch (Exception e)
-                {
-                    failure = e;
-                }
-                finally
-                {
-                    done.Set();
-                }
-            });
-            WaitFor(() => Game != null && Game.screen != null && Seconds > 0.5, 60);
+                    try
+                    {
+                        game = new Game1();
+                        game.Run();
+                        exited = true;
+                    }
+                    catch (Exception e)
+                    {
+                        failure = e;
+                    }
+                }) { IsBackground = true }.Start();
+                WaitFor(() => game != null && game.screen != null && Seconds > 0.5, 60);
+            }
             origin = Game.Window.ClientBounds.Location;
+            // the keyboard's focus back on this window (another window may have had it), and the pointer over it
+            Xdotool("search --pid " + Process.GetCurrentProcess().Id + " --name JohnnyOutlaw windowfocus --sync %1");
             Move(400, 300);
+            WaitFor(() => game.IsActive);
+            ToTitle();
+        }
+
+        /// <summary>back to the title's first page, the way a player leaves levels, the map and the save slots</summary>
+        void ToTitle()
+        {
+            if (LevelSelect == (int)Screens.Trickshot)
+            {
+                Click(400, 300, 3);
+                WaitFor(() => LevelSelect != (int)Screens.Trickshot);
+            }
+            if (LevelSelect > (int)Screens.Trickshot)
+            {
+                Controls.exitlevel = true;
+                WaitFor(() => LevelSelect == (int)Screens.Map);
+                Wait(0.2);
+            }
+            for (int tries = 0; LevelSelect == (int)Screens.Map && tries < 10; tries++)
+            {
+                Press(Get<DialogueQueue>(Get<MapScreen>(Game.screen, "mapScreen"), "Dialogues").isRunning() ? "space" : "Escape");
+                Wait(0.5);
+            }
+            StartScreen title = Get<StartScreen>(Game.screen, "StartScreen");
+            WaitFor(() => title.initialized);
+            if (Get<StartScreen.ScreenPage>(title, "currentPage") == StartScreen.ScreenPage.Load)
+                Press("Escape");
+            if (Get<StartScreen.ScreenPage>(title, "currentPage") == StartScreen.ScreenPage.Controls)
+                Click(140, 530);
+            WaitFor(() => title.initialized && Get<StartScreen.ScreenPage>(title, "currentPage") == StartScreen.ScreenPage.Start);
         }
 
         public ScreenManager Screen { get { return Game.screen; } }
@@ -71,7 +96,8 @@ namespace JohnnyOutlaw.Tests
                 if (condition())
                     return;
                 if (watch.Elapsed.TotalSeconds > seconds)
-                    throw new TimeoutException("the game never got there");
+                    throw new TimeoutException("the game never got there: screen " + (Screens)LevelSelect + ", mode " + Controls.Mode + ", title page "
+                        + Get<StartScreen.ScreenPage>(Get<StartScreen>(Game.screen, "StartScreen"), "currentPage"));
                 Thread.Sleep(20);
             }
         }
@@ -108,13 +134,39 @@ namespace JohnnyOutlaw.Tests
             Wait(0.15);
         }
 
-        /// <summary>presses each key long enough for a frame to see it (xdotool names: e, space, Escape, ...)</summary>
+        /// <summary>the game's name for an xdotool key name</summary>
+        static Microsoft.Xna.Framework.Input.Keys KeyOf(string key)
+        {
+            switch (key)
+            {
+                case "space": return Microsoft.Xna.Framework.Input.Keys.Space;
+                case "shift": return Microsoft.Xna.Framework.Input.Keys.LeftShift;
+                default: return (Microsoft.Xna.Framework.Input.Keys)Enum.Parse(typeof(Microsoft.Xna.Framework.Input.Keys), char.IsDigit(key[0]) ? "D" + key : key, true);
+            }
+        }
+
+        /// <summary>presses each key (xdotool names: e, space, Escape, shift, ...) until a frame of the game has seen it down</summary>
         public void Press(params string[] keys)
         {
             foreach (string key in keys)
             {
-                Hold(key, 0.15);
-                Wait(0.1);
+                HoldUntil(key, () => Controls.keyboardState.IsKeyDown(KeyOf(key)), 5);
+                WaitFor(() => Controls.keyboardState.IsKeyUp(KeyOf(key)), 5);
+                Wait(0.05);
+            }
+        }
+
+        /// <summary>holds the key until the condition holds</summary>
+        public void HoldUntil(string key, Func<bool> condition, double seconds = 10)
+        {
+            Xdotool("keydown " + key);
+            try
+            {
+                WaitFor(condition, seconds);
+            }
+            finally
+            {
+                Xdotool("keyup " + key);
             }
         }
 
@@ -172,19 +224,62 @@ namespace JohnnyOutlaw.Tests
             Wait(0.5);
         }
 
+        /// <summary>the world point at the middle of a rectangle on the screen</summary>
+        public Vector2 World(Rectangle onScreen)
+        {
+            return new Vector2(onScreen.Center.X, onScreen.Center.Y) - Level.movementTrack;
+        }
+
+        /// <summary>a shortcut for walking there: Johnny's feet on this world point, the camera on him</summary>
+        public void Stand(Vector2 feet)
+        {
+            for (int i = 0; i < 5 && Vector2.Distance(World(Johnny.FootCollision), feet) > 3; i++)
+            {
+                Player johnny = Johnny;
+                Vector2 offset = new Vector2(johnny.FootCollision.Center.X, johnny.FootCollision.Center.Y) - johnny.position;
+                Level.moveTrack.Track = new Vector2(400, 300) - feet;
+                johnny.position = new Vector2(400, 300) - offset;
+                Wait(0.3);
+            }
+        }
+
+        /// <summary>Johnny just left of someone or something</summary>
+        public void StandLeftOf(Rectangle onScreen)
+        {
+            Stand(World(onScreen) - new Vector2(onScreen.Width / 2 + 20, 0));
+        }
+
+        /// <summary>after Level.Complete: the Victory art, the Stats screen, then the map</summary>
+        public void VictoryAndStats()
+        {
+            WaitFor(() => Level.theTasks.currentScreen == Tasks.PauseScreen.Victory, 30);
+            Wait(0.5);
+            Press("space");
+            WaitFor(() => Level.theTasks.currentScreen == Tasks.PauseScreen.Stats);
+            Wait(0.5);
+            Press("space");
+            WaitFor(() => LevelSelect == (int)Screens.Map);
+            Wait(0.3);
+        }
+
         /// <summary>skips the level's opening scene, if there is one</summary>
         public void SkipScene()
         {
-            if (Controls.Mode == 5)
-                Press("Escape");
-            WaitFor(() => Controls.Mode == 1);
+            // a scene may begin a little after the level (after a fade, on a slow machine)
+            Stopwatch watch = Stopwatch.StartNew();
+            while (Controls.Mode != 1 || watch.Elapsed.TotalSeconds < 1.5)
+            {
+                if (Controls.Mode == 5)
+                    Press("Escape");
+                if (watch.Elapsed.TotalSeconds > 10)
+                    throw new TimeoutException("the scene never ended: mode " + Controls.Mode);
+                Wait(0.1);
+            }
         }
 
+        /// <summary>the game goes on for the next test</summary>
         public void Dispose()
         {
-            if (Game != null && Game.screen != null)
-                Game.screen.makeMeExit = true;
-            done.Wait(TimeSpan.FromSeconds(20));
         }
     }
 }

@@ -372,6 +372,7 @@ namespace JohnnyOutlaw
             isDoublePunching = false;
             SpaceInvaderJohnny = false;
             PongJohnny = false;
+            onHorse = false;
             isTargetted = false;
             canCounterAttack = false;
             JohnnyColor = Color.White;
