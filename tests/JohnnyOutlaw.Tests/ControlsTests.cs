@@ -114,6 +114,26 @@ namespace JohnnyOutlaw.Tests
         }
 
         [Fact]
+        public void DownCyclesAChoiceInATalkAndSpaceTakesIt()
+        {
+            using (GameDriver game = InTradingPost(false))
+            {
+                float start = game.World(game.Johnny.FootCollision).X;
+                game.HoldUntil("d", () => game.World(game.Johnny.FootCollision).X > start + 30);
+                game.HoldUntil("w", () => game.Johnny.canUse); // up to the wanted poster
+                game.Press("e");
+                game.WaitFor(() => game.Controls.Mode == 5);
+                List<Dialogue> talk = game.Level.Dialogues.DialogueList;
+                for (int line = 0; line < 10 && !(talk.Count > 0 && talk[0] is DialogueBranch); line++)
+                    game.Press("space");
+                game.Press("s"); // from "Yeah, I can do that." to "Waste of my time."
+                game.Press("space");
+                game.WaitFor(() => game.Controls.Mode == 1);
+                Assert.Null(game.Level.Events.CurrentBounty);
+            }
+        }
+
+        [Fact]
         public void EscapeOpensAndClosesThePauseMenu()
         {
             using (GameDriver game = InTradingPost())

@@ -31,6 +31,7 @@ namespace JohnnyOutlaw.Tests
             using (GameDriver game = new GameDriver())
             {
                 game.NewGame(3);
+                game.Controls.currentWeapon = game.Controls.Inventory[0]; // the revolver in hand: the train blocks swapping, and the weapon stays from the last level
                 game.EnterLevel(Screens.TrainHeist);
                 game.SkipScene();
                 game.Stand(new Vector2(360, 500)); // the boss car's trigger

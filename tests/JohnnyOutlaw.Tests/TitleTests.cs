@@ -73,6 +73,27 @@ namespace JohnnyOutlaw.Tests
             }
         }
 
+        [Fact]
+        public void ALoadedSaveOpensTheMapAsFarAsItGot()
+        {
+            using (GameDriver game = new GameDriver())
+            {
+                DataManager manager = new DataManager();
+                manager.InitializeSaveData("SaveFile2.lst", 0);
+                SaveData data = DataManager.LoadData("SaveFile2.lst");
+                data.CurrentLevel = 2;
+                manager.SaveYourData(data, "SaveFile2.lst");
+
+                game.Click(150, 280);
+                game.Click(400, 220);
+                game.Click(150, 480);
+                game.WaitFor(() => game.LevelSelect == (int)Screens.Map);
+                Assert.Equal(new[] { Screens.Wanted, Screens.Pricky, Screens.TrainHeist },
+                    Locations(game).FindAll(l => l.available).Select(l => l.selectedLevel).OrderBy(l => l).ToArray());
+                Assert.Equal(2, Locations(game).FindAll(l => l.completed).Count);
+            }
+        }
+
         static System.Collections.Generic.List<MapLocation> Locations(GameDriver game)
         {
             return GameDriver.Get<System.Collections.Generic.List<MapLocation>>(GameDriver.Get<MapScreen>(game.Screen, "mapScreen"), "Locations");
