@@ -195,9 +195,10 @@ namespace JohnnyOutlaw.Tests
                 game.EnterLevel(Screens.Jacksons);
                 game.SkipScene();
                 HitObjects barrel = game.Level.Objects.Find(o => o is ItemHolder);
-                for (int shot = 0; shot < 3 && game.Level.Objects.Contains(barrel); shot++)
+                for (int shot = 0; shot < 10 && !game.Level.Objects.Exists(o => o is Item && o.alive); shot++)
                 {
-                    game.Click(barrel.objectRect.Center.X, barrel.objectRect.Center.Y);
+                    if (barrel.HP > 0)
+                        game.Click(barrel.objectRect.Center.X, barrel.objectRect.Center.Y);
                     game.Wait(0.5);
                 }
                 HitObjects key = game.Level.Objects.Find(o => o is Item && o.alive);
