@@ -34,8 +34,7 @@ namespace JohnnyOutlaw.Tests
                 RifleMan rifleMan = GameDriver.Get<RifleMan>(game.Level, "RifleMan");
                 EnemySpawner wave = GameDriver.Get<EnemySpawner>(game.Level, "BossSpawner");
                 Assert.InRange(game.World(coach.CollisionRect).Y, 80, 400); // driven in along the top of the arena
-                game.Press("1"); // the revolver
-                game.WaitFor(() => game.Controls.currentWeapon.thisWeapon == Weapons.WeaponTypes.revolver);
+                game.TakeRevolver();
                 rifleMan.HP = rifleMan.MaxHP / 3 + 1; // one real shot from his second phase
                 Shoot(game, rifleMan, new Vector2(0, 300), () => rifleMan.Phase == 1);
                 for (int i = 0; i < 200 && !(wave.Finished && game.Level.CurrentEnemies == 2); i++)

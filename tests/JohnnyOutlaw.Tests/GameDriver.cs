@@ -156,6 +156,13 @@ namespace JohnnyOutlaw.Tests
             }
         }
 
+        /// <summary>the revolver in hand by its number key: the weapon in hand stays from the last level</summary>
+        public void TakeRevolver()
+        {
+            Press("1");
+            WaitFor(() => Controls.currentWeapon.thisWeapon == Weapons.WeaponTypes.revolver);
+        }
+
         /// <summary>holds the key until the condition holds</summary>
         public void HoldUntil(string key, Func<bool> condition, double seconds = 10)
         {

@@ -14,8 +14,7 @@ namespace JohnnyOutlaw.Tests
         /// <summary>the boss at 1 HP, then shot until he is down</summary>
         static void ShootDown(GameDriver game, Enemies boss)
         {
-            game.Press("1"); // the revolver
-            game.WaitFor(() => game.Controls.currentWeapon.thisWeapon == Weapons.WeaponTypes.revolver);
+            game.TakeRevolver();
             boss.HP = 1;
             for (int shot = 0; shot < 10 && boss.HP > 0; shot++)
             {

@@ -195,8 +195,7 @@ namespace JohnnyOutlaw.Tests
                 game.EnterLevel(Screens.Jacksons);
                 game.SkipScene();
                 HitObjects barrel = game.Level.Objects.Find(o => o is ItemHolder);
-                game.Press("1"); // the revolver: the weapon in hand stays from the last level
-                game.WaitFor(() => game.Controls.currentWeapon.thisWeapon == Weapons.WeaponTypes.revolver);
+                game.TakeRevolver();
                 for (int shot = 0; shot < 10 && !game.Level.Objects.Exists(o => o is Item && o.alive); shot++)
                 {
                     if (barrel.HP > 0)

@@ -108,8 +108,7 @@ namespace JohnnyOutlaw.Tests
                 game.Wait(1);
                 game.Press("Escape");
                 Lines(game); // the task page the scene ends on
-                game.Press("1"); // the revolver: the weapon in hand stays from the last level
-                game.WaitFor(() => game.Controls.currentWeapon.thisWeapon == Weapons.WeaponTypes.revolver);
+                game.TakeRevolver();
                 Level level = game.Level;
                 EnemySpawner spawner = GameDriver.Get<EnemySpawner>(level, "EnemySpawn");
                 Door bossDoor = GameDriver.Get<Door>(level, "BossDoor");
