@@ -44,7 +44,7 @@ namespace JohnnyOutlaw.Tests
         }
 
         [Fact]
-        public void DesertHideoutTheTutorialsLeadPastThePasswordDoorToMacleane()
+        public void DesertHideoutTheTutorialsLeadOverTheChasmPastThePasswordDoorToMacleane()
         {
             using (GameDriver game = new GameDriver())
             {
@@ -88,6 +88,13 @@ namespace JohnnyOutlaw.Tests
                 Trigger jumpTip = GameDriver.Get<Trigger>(level, "JumpTrigger");
                 game.Stand(game.World(jumpTip.TriggerRect));
                 game.WaitFor(() => !level.Triggers.Contains(jumpTip));
+                HitObjects chasm = level.Objects.Find(o => o is JumpObject);
+                game.StandLeftOf(chasm.objectRect);
+                game.Hold("d", 0.5); // a walk stops at the chasm, a dash crosses it
+                Assert.True(game.Johnny.FootCollision.Right <= chasm.objectRect.Left + 2);
+                game.Press("space");
+                game.Wait(1);
+                Assert.True(game.Johnny.FootCollision.Left >= chasm.objectRect.Right);
                 game.Stand(game.World(GameDriver.Get<Trigger>(level, "PasswordTrigger").TriggerRect));
                 game.WaitFor(() => game.Controls.Mode == 5);
                 Lines(game); // "Apple Fritters": the door opens

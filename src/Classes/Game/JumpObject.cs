@@ -102,7 +102,7 @@ namespace JohnnyOutlaw
             }
             if (Johnny.isJumping && Johnny.FootCollision.Intersects(Hitbox))
             {
-                if (!Horizontal && (Johnny.FacingUp || Johnny.FacingDown))
+                if (Horizontal ? (Johnny.FacingLeft || Johnny.FacingRight) : (Johnny.FacingUp || Johnny.FacingDown))
                 {
                         if (collision && JohnnyRemainingJumpDistance(ref Johnny, gameTime.totalSeconds) >= JumpSize + 5)
                         {
