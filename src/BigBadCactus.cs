@@ -535,6 +535,7 @@ namespace JohnnyOutlaw
                             }
                             else
                             {
+                                bool boulderRemoved = false;
                                 foreach (Rectangle r in BouldersRects)
                                 {
                                     if (SpawnedBoulders[i].objectRect.Intersects(r))
@@ -542,10 +543,12 @@ namespace JohnnyOutlaw
                                         SpawnedBoulders[i].alive = false;
                                         SpawnedBoulders.Remove(SpawnedBoulders[i]);
                                         i--;
-
+                                        boulderRemoved = true;
+                                        break;
                                     }
                                 }
-                                BouldersRects.Add(SpawnedBoulders[i].objectRect);
+                                if (!boulderRemoved)
+                                    BouldersRects.Add(SpawnedBoulders[i].objectRect);
                             }
 
                         }
