@@ -39,8 +39,8 @@ namespace JohnnyOutlaw
         {
             string tempA = Convert.ToString(original.X);
             string tempB = Convert.ToString(original.Y);
-            Int64 x = Int64.Parse(tempA);
-            Int64 y = Int64.Parse(tempB);
+            Int64 x = (Int64)original.X;
+            Int64 y = (Int64)original.Y;
             return new Vector2(x, y);
         }
         public CircleBullet(Texture2D loadedTexture, Vector2 RotationCenter, bool isGood, int dam, Vector2 OMT, double gameTime, float rotationSpeed, float distanceFromCenter, int numRotations, float startPosDegrees)
