@@ -294,7 +294,7 @@ namespace JohnnyOutlaw
             TargetAlpha = targetAlpha;
             fading = true;
             fadingInterval = duration + gameTime;
-            fadingPerFrame = (byte)((targetAlpha - alpha) / duration / 60);
+            fadingPerFrame = unchecked((byte)(int)((targetAlpha - alpha) / duration / 60));
         }
 
         //draw the laser based on how its currently set up.
