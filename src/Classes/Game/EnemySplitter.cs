@@ -49,13 +49,13 @@ namespace JohnnyOutlaw
 
         public void Update(Vector2 JohnnyPos, Vector2 movementTrack, ref List<Enemies> theEnemies)
         {
-            if (!ClearTriggered && !AddTriggered)
+            if (!ClearTriggered || !AddTriggered)
             {
                 JohnnyPos -= movementTrack;
                 if (JohnnyPos.X > XAddPos && !AddTriggered)
                 {
                     AddTriggered = true;
-                    theEnemies.InsertRange(theEnemies.Count() - 1, NewList);
+                    theEnemies.AddRange(NewList);
                 }
                 if (JohnnyPos.X > XClearPos && !ClearTriggered)
                 {
