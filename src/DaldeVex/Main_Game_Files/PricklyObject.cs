@@ -23,6 +23,7 @@ namespace JohnnyOutlaw
         private double revivetime;
         private bool revivetimerset;
         private bool PrickedJohnny;
+        private bool destroyed;
 
         public PricklyObject(Texture2D objectSprite, int health, Vector2 pos, ref SpriteHolder sprites, ref EventHolder events, ref List<Enemies> enemies, ref Player thePlayer, ref MyGameTime GTime, bool hasCollision)
         {
@@ -140,6 +141,7 @@ namespace JohnnyOutlaw
                     {
                         SpriteSheet.Animate(1, false);
                         SpriteSheet.SetDefaultImage(4, 2);
+                        destroyed = true;
                         if (revivetime != 0)
                         {
                             revivetimerset = true;
@@ -159,13 +161,14 @@ namespace JohnnyOutlaw
                         revivetimerset = false;
                         alive = true;
                         collision = true;
+                        destroyed = false;
                         HP = maxHP;
                         SpriteSheet.ReverseAnimate(1, false);
                         SpriteSheet.SetDefaultImage(1, 1);
                     }
                 }
             }
-            if (PrickleTimer <= gameTime.totalSeconds)
+            if (!destroyed && PrickleTimer <= gameTime.totalSeconds)
             {
                 foreach (Enemies theEnemy in theEnemies)
                 {
@@ -179,7 +182,7 @@ namespace JohnnyOutlaw
                     }
                 }
             }
-            if (!Johnny.invincible && !Johnny.isJumping && Johnny.FootCollision.Intersects(Hitbox) && Johnny.HP > 0 && !Johnny.onPlatform)
+            if (!destroyed && !Johnny.invincible && !Johnny.isJumping && Johnny.FootCollision.Intersects(Hitbox) && Johnny.HP > 0 && !Johnny.onPlatform)
             {
                 if (PrickedJohnny)
                 {
