@@ -39,6 +39,7 @@ namespace JohnnyOutlaw
             TextPos = Position;
             TextColor = theColor;
             alpha = TextColor.A;
+            TargetAlpha = alpha;
             Depth = depth;
             if(underlineThis)
             {
@@ -60,6 +61,7 @@ namespace JohnnyOutlaw
             TextColor = theColor;
             alpha = TextColor.A;
             originalAlpha = alpha;
+            TargetAlpha = alpha;
             Depth = depth;
             if (underlineThis)
             {
