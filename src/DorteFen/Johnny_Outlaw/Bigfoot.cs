@@ -163,7 +163,8 @@ namespace JohnnyOutlaw
                 }
                 if (BigBoulder==null && HP <= MaxHP * .25)
                 {
-
+                    FiredBullets.Add(
+                        BigBoulder = new Tomahawk(2, Sprites.BoulderM, center, new Vector2(JohnnyPos.X, JohnnyPos.Y), false, false, 1, movementTrack, gameTime, ref FiredBullets));
                     BigBoulder.Reset(3);
                     BigBoulder.velocity = (BigBoulder.velocity / BigBoulder.speed)*2;
                     fired = false;
