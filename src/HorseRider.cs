@@ -176,7 +176,7 @@ namespace JohnnyOutlaw
             Rider1HP--;
             Rider2HP--;
 
-            if (!(Rider1HP+Rider2HP > 0))
+            if (!(Math.Max(Rider1HP, 0) + Math.Max(Rider2HP, 0) > 0))
             {
                 alive = false;
             }
@@ -196,7 +196,7 @@ namespace JohnnyOutlaw
                 alerted = true;
                 ((PointEvent)Events.EnemyisShot).Trigger(center, ThisEnemy);
             }
-            if (Laser.CheckShortestDistance(Laser.slope, Laser.yIntercept, Rider2Hitbox.Center, Rider2Hitbox.Width))
+            if (hasSecondRider && Rider2HP > 0 && Laser.CheckShortestDistance(Laser.slope, Laser.yIntercept, Rider2Hitbox.Center, Rider2Hitbox.Width))
             {
                 Rider2HP -= Laser.Damage;
                 alerted = true;
@@ -210,7 +210,7 @@ namespace JohnnyOutlaw
             {
                 Rider1HP -= bullet.Damage;
             }
-            if (bullet.bulletRect.Intersects(Rider2Hitbox))
+            if (hasSecondRider && bullet.bulletRect.Intersects(Rider2Hitbox))
             {
                 Rider2HP -= bullet.Damage;
             }
@@ -238,7 +238,7 @@ namespace JohnnyOutlaw
 
 
 
-            HP = Rider2HP + Rider1HP;
+            HP = Math.Max(Rider2HP, 0) + Math.Max(Rider1HP, 0);
 
 
 
