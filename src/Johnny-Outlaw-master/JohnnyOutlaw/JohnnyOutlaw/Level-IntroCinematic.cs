@@ -211,7 +211,7 @@ namespace JohnnyOutlaw
 
 
             Dialogues.Add(new Dialogue(3));
-            Dialogues.Add(new CameraCommands(moveTrack, new Vector2(moveTrack.CalculateScreenPos().X, moveTrack.CalculateScreenPos().Y + 40), 2, 1.0));
+            Dialogues.Add(new CameraCommands(moveTrack, new Vector2(Background.GetCoordinate(8, 8.5).X, Background.GetCoordinate(8, 8.5).Y + 40), 2, 1.0));
             Dialogues.Add(new Dialogue(3));
             Dialogues.Add(new EnemyCommands(TombstoneJack, new List<Vector2> { Background.GetCoordinate(8.3, 7.3) }, false));
 
