@@ -306,7 +306,7 @@ namespace JohnnyOutlaw
                     Flip = false;
                     reverseAnimate = true;
                     isAnimating = true;
-                    animationNumber = spriteSheetScaleX - FramesToAnimate;
+                    animationNumber = FramesToAnimate;
                     animationTimer = 0;
                     animationCode = RowNumber;
                 }
@@ -409,7 +409,7 @@ namespace JohnnyOutlaw
                 if ((animationNumber > FramesToAnimate - 1 && !reverseAnimate)
                     || (animationNumber < 0 && reverseAnimate))
                 {
-                    animationNumber = 0;
+                    animationNumber = reverseAnimate ? FramesToAnimate - 1 : 0;
                     if (!Loop)
                     {
                         LockTilFinished = false;
@@ -456,14 +456,14 @@ namespace JohnnyOutlaw
                 if (Flip || PermanentlyFlip)
                 {
                     if (Rotation != 0)
-                        spriteBatch.Draw(SpriteSheet, drawPosition + new Vector2(spriteWidth / 2, spriteHeight / 2) * Scale, SheetReader, color, Rotation, new Vector2(spriteWidth / 2, spriteHeight / 2) * Scale, Scale, SpriteEffects.FlipHorizontally, Depth);
+                        spriteBatch.Draw(SpriteSheet, drawPosition + new Vector2(spriteWidth / 2, spriteHeight / 2) / OriginalScale * Scale, SheetReader, color, Rotation, new Vector2(spriteWidth / 2, spriteHeight / 2) / OriginalScale, Scale, SpriteEffects.FlipHorizontally, Depth);
                     else
                         spriteBatch.Draw(SpriteSheet, drawPosition, SheetReader, color, Rotation, origin, Scale, SpriteEffects.FlipHorizontally, Depth);
                 }
                 else
                 {
                     if (Rotation != 0)
-                        spriteBatch.Draw(SpriteSheet, drawPosition + new Vector2(spriteWidth / 2, spriteHeight / 2) * Scale, SheetReader, color, Rotation, new Vector2(spriteWidth / 2, spriteHeight / 2) * Scale, Scale, SpriteEffects.None, Depth);
+                        spriteBatch.Draw(SpriteSheet, drawPosition + new Vector2(spriteWidth / 2, spriteHeight / 2) / OriginalScale * Scale, SheetReader, color, Rotation, new Vector2(spriteWidth / 2, spriteHeight / 2) / OriginalScale, Scale, SpriteEffects.None, Depth);
                     else
                         spriteBatch.Draw(SpriteSheet, drawPosition, SheetReader, color, Rotation, origin, Scale, SpriteEffects.None, Depth);
                 
