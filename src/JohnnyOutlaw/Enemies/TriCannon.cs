@@ -100,7 +100,7 @@ namespace JohnnyOutlaw
             FirePos2 = new Vector2(Cannon2Pos.X + Cannon1.spriteWidth / 2, Cannon2Pos.Y + Cannon1.spriteHeight);
             FirePos3 = new Vector2(Cannon3Pos.X + Cannon1.spriteWidth / 2, Cannon3Pos.Y + Cannon1.spriteHeight);
             if ((cantAlert == false)) {
-                if (HP != 0 && alerted == true)
+                if (HP > 0 && alerted == true)
                 {
                     Loaded = false;
 
