@@ -147,7 +147,7 @@ namespace JohnnyOutlaw
         {
             double magnitude = velocity.X * velocity.X + velocity.Y * velocity.Y;
             magnitude = Math.Sqrt(magnitude);
-            float remainingDistance = Vector2.Distance(fixedDestination + movementTrack, center);
+            float remainingDistance = StopDistance - Vector2.Distance(fixedDestination + movementTrack, center);
             float ticks = remainingDistance / (float)magnitude;
             Vector2 endPos = center + (velocity * ticks);
             return endPos;
