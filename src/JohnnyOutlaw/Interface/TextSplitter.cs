@@ -47,6 +47,16 @@ namespace JohnnyOutlaw
                     Strings[i] = line;
                     line = string.Empty;
                 }
+
+                if (overflow.Length > 0 && i == Strings.Count - 1 && Strings[i].Length > 0)
+                {
+                    Strings.Add(string.Empty);
+                }
+            }
+
+            if (overflow.Length > 0)
+            {
+                Strings.Add(overflow.TrimEnd());
             }
         }
     }
