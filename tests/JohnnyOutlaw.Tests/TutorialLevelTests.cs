@@ -53,6 +53,13 @@ namespace JohnnyOutlaw.Tests
                 game.SkipScene();
                 Level level = game.Level;
                 Enemies gunsmith = level.theEnemies[2], trainer = level.theEnemies[3];
+                // the bandit in the way, his talk skipped with Escape, has had his first meeting all the same
+                game.Stand(game.World(GameDriver.Get<Civilian>(level, "EntryEnemy").CollisionRect) + new Vector2(-60, 0));
+                game.Press("e");
+                game.WaitFor(() => game.Controls.Mode == 5);
+                game.Press("Escape");
+                game.WaitFor(() => game.Controls.Mode == 1);
+                Assert.Equal(1, GameDriver.Get<GlobalEvent>(level, "EntryEnemyEvent").Phase);
                 Trigger entryTip = GameDriver.Get<Trigger>(level, "EntryHelpTrigger");
                 game.Stand(game.World(entryTip.TriggerRect));
                 game.WaitFor(() => !level.Triggers.Contains(entryTip));

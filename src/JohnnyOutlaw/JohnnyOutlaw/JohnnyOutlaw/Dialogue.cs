@@ -160,7 +160,14 @@ namespace JohnnyOutlaw
             }
             else if(GEvent != null && GEvent.Name.Length > 0)
             {
-
+                if (BountyEvent)
+                {
+                    Events.SetBountyEvent(ref GEvent);
+                }
+                else
+                {
+                    GEvent.AdvancePhase();
+                }
             }
             else if (Event != null)
             {
