@@ -606,7 +606,7 @@ namespace JohnnyOutlaw
                                 ref Events, ref theEnemies, ref theObjects, ref Johnny, ref gameTime, ref theControls,
                                 ref theBackground);
 
-                            if (WildCard != null && Double.Parse(WildCard) != 0)
+                            if (!String.IsNullOrEmpty(WildCard) && Double.Parse(WildCard) != 0)
                             {
                                 theObjects.Add((HitObjects)(new BarrelSpawner(ref iReturn, ref AddedObjects, Double.Parse(WildCard),
                                     ObjPos, ref Johnny, ref gameTime)));
@@ -648,7 +648,7 @@ namespace JohnnyOutlaw
                     switch (SubType)
                     {
                         case 0: //Rock!
-                            if (float.Parse(WildCard) == 0)
+                            if (String.IsNullOrEmpty(WildCard) || float.Parse(WildCard) == 0)
                             {
                                 iReturn = new Kickable(sprites.BoulderKick, 160, ObjPos, ref Events, ref gameTime, ref Johnny,
                                     ref theEnemies, ref theObjects, ref theBackground, Vector2.Zero, ref sprites);
