@@ -471,8 +471,8 @@ public void AddVelocity(int Speed, int xVelocity, int yVelocity, float rotate, V
 
     if (rotate != 0)
     {
-        origin.X = spriteWidth / spriteSheetScaleX/2;
-        origin.Y = spriteHeight / spriteSheetScaleY/2;
+        origin.X = spriteWidth / 2;
+        origin.Y = spriteHeight / 2;
     }
     rotationSpeed = rotate;
     velocity = new Vector2(xVelocity, yVelocity);
@@ -548,7 +548,7 @@ public virtual void VelocityUpdate(Vector2 movementTrack, ref List<Enemies> Enem
     if (hasDestination == true)
     {
         Destination = fixedDestination + movementTrack;
-        if ((Math.Abs(velocity.X) >= Math.Abs(Destination.X - position.X)) && (Math.Abs(velocity.Y) >= Math.Abs(Destination.Y - position.Y)))
+        if ((Math.Abs(velocity.X * speed) >= Math.Abs(Destination.X - position.X)) && (Math.Abs(velocity.Y * speed) >= Math.Abs(Destination.Y - position.Y)))
         {
             isMoving = false;
             velocity = Vector2.Zero;
@@ -714,7 +714,7 @@ public virtual void Update(Vector2 movementTrack)
         public void FadeOut()
         {
 
-            if (fading && !SpriteSheet.isAnimating)
+            if (fading && (SpriteSheet == null || !SpriteSheet.isAnimating))
             {
                 if (alpha == 255)
                 {
