@@ -111,8 +111,12 @@ namespace JohnnyOutlaw
                 Rectangle TopRectangle = new Rectangle(0, 0, TileSprite.Width, (int)(TileSprite.Height - scrollNum)); //rect #1
 
                 Vector2 pos = tilePos * tileScale + offset + secoff;
+                Rectangle NewRectangle = new Rectangle(0, (int)(TileSprite.Height - scrollNum), TileSprite.Width, (int)(scrollNum)); //rect#2
                 if(!reflected)
-                    spriteBatch.Draw(TileSprite, new Vector2(pos.X, pos.Y + (int)scrollNum), TopRectangle, new Color((int)color.R, (int)color.G, (int)color.B, (int)alpha), 0, new Vector2(0f, 0f), tileScale, SpriteEffects.None, depth);
+                {
+                    spriteBatch.Draw(TileSprite, new Vector2(pos.X, pos.Y + (int)scrollNum * tileScale), TopRectangle, new Color((int)color.R, (int)color.G, (int)color.B, (int)alpha), 0, new Vector2(0f, 0f), tileScale, SpriteEffects.None, depth);
+                    spriteBatch.Draw(TileSprite, pos, NewRectangle, new Color((int)color.R, (int)color.G, (int)color.B, (int)alpha), 0, new Vector2(0f, 0f), tileScale, SpriteEffects.None, depth);
+                }
                 else if(reflected)
                     spriteBatch.Draw(TileSprite, pos, null, new Color((int)color.R, (int)color.G, (int)color.B, (int)alpha), 0, new Vector2(0f, 0f), tileScale, SpriteEffects.FlipHorizontally, depth);
                 scrollNum += scrollspeed;
@@ -161,8 +165,12 @@ namespace JohnnyOutlaw
                 Rectangle TopRectangle = new Rectangle(0, 0, TileSprite.Width, (int)(TileSprite.Height - scrollNum)); //rect #1
 
                 Vector2 pos = tilePos * tileScale + offset + secoff;
+                Rectangle NewRectangle = new Rectangle(0, (int)(TileSprite.Height - scrollNum), TileSprite.Width, (int)(scrollNum)); //rect#2
                 if (!reflected)
+                {
                     spriteBatch.Draw(TileSprite, new Vector2(pos.X, pos.Y + (int)scrollNum), TopRectangle, new Color((int)color.R, (int)color.G, (int)color.B, (int)alpha), 0, new Vector2(0f, 0f), tileScale, SpriteEffects.None, depth);
+                    spriteBatch.Draw(TileSprite, pos, NewRectangle, new Color((int)color.R, (int)color.G, (int)color.B, (int)alpha), 0, new Vector2(0f, 0f), tileScale, SpriteEffects.None, depth);
+                }
                 else if (reflected)
                     spriteBatch.Draw(TileSprite, pos, null, new Color((int)color.R, (int)color.G, (int)color.B, (int)alpha), 0, new Vector2(0f, 0f), tileScale, SpriteEffects.FlipHorizontally, depth);
                 scrollNum += scrollspeed;
