@@ -130,7 +130,7 @@ namespace JohnnyOutlaw
             this.objectRect.Y = (int)this.position.Y + this.spriteHeight / 2;
             this.objectRect.Width = this.spriteWidth;
             RockPos = new Vector2(this.position.X + (this.spriteWidth / 2),this.position.Y + this.spriteHeight/4);
-            if(this.infinite && !this.active && !this.SpawnedObject.alive && !this.refreshTimerSet)
+            if(this.infinite && !this.active && this.SpawnedObject != null && !this.SpawnedObject.alive && !this.refreshTimerSet)
             {
                 this.RefreshTimer = this.gameTime.totalSeconds + this.RefreshTime;
                 this.refreshTimerSet = true;
