@@ -2100,8 +2100,10 @@ namespace JohnnyOutlaw
 
         public void getHitOnHorse(double gameTime)
         {
+            if (invincible)
+                return;
             HP -= 1;
-            Invincibility(gameTime);
+            InvincibilityStart(invincibilityLength, gameTime);
         }
 
         public void KickJump(double gameTime, Enemies enemy)
