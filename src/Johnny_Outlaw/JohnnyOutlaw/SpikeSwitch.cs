@@ -148,6 +148,13 @@ namespace JohnnyOutlaw
 
                 SpriteSheet.ReverseAnimate(0, false);
                 SpriteSheet.SetDefaultImage(1, 1);
+                if (TrapList != null)
+                {
+                    foreach (DelayBullet d in TrapList)
+                    {
+                        d.TurnOff();
+                    }
+                }
             }
 
             if (HP <= 0 && (Repeatable || (!Repeatable && !On)))
