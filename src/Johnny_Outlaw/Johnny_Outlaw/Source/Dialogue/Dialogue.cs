@@ -273,7 +273,7 @@ namespace JohnnyOutlaw
             {
                 originalAlpha = 255;
                 this.Alpha = 255;
-                fadingPerFrame = (float)((255) / Duration / 60);
+                fadingPerFrame = (float)(-(255) / Duration / 60);
             }
         }
         //Constructor for Picture fade
@@ -454,7 +454,7 @@ namespace JohnnyOutlaw
             }
             else
             {
-                if (this.Text[this.CharNum - 1] == ' ')
+                if (this.Text[this.CharNum - 1] == ' ' && this.CharNum < this.Text.Length)
                 {
                     this.CharNum++;
                 }
