@@ -159,6 +159,8 @@ namespace JohnnyOutlaw
         public override void Draw(SpriteBatch spriteBatch, double gameTime, ref Controls controls)
         {
             //We want controls sometimes, masteries sometimes, gameplay overall;
+            if (losControls == null)
+                losControls = controls;
                 if (!firstupdate && Infinite)
             {
                 firstupdate = true;
