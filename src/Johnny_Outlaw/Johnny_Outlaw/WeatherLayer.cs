@@ -54,6 +54,7 @@ namespace JohnnyOutlaw
                     lowerscrollSpeed = 1;
                     ImagePos.X += movementTrack.X - previousMT.X;
                     ImagePos.Y += movementTrack.Y - previousMT.Y;
+                    ImagePos.Y %= 600;
                     previousMT = movementTrack;
 
                     if (ImagePos.X >= 800)
