@@ -434,7 +434,7 @@ namespace JohnnyOutlaw
 
         public void CrashEnemy(Enemies enemy, LassoBullet lasso)
         {
-            if (!hostage.overlapping &&!enemy.overlapping && enemy.overlapping != enemy.overlapping)
+            if (!hostage.overlapping &&!enemy.overlapping && enemy != hostage)
             {
                 hostage.overlapping = true;
                 if (!enemy.isHostage)
