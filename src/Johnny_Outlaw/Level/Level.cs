@@ -563,7 +563,7 @@ namespace JohnnyOutlaw
                 this.TrickShot.Initialize(ScreenCode, movementTrack, Background, Foreground, gameTime, ref Dialogues, ref theTasks, ref soundManager);
                 TrickShot.initialized = true; 
             }
-            else this.TrickShot.initialized = false;
+            else if (controls.LevelSelect != 3) this.TrickShot.initialized = false;
 
             return controls.LevelSelect;
         }
