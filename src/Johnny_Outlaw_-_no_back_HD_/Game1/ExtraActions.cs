@@ -83,7 +83,7 @@ namespace JohnnyOutlaw
                 {
                     Phase = 1;
                 }
-                else if ((!TheSwitch.On && Phase == 2)|| Phase == 1)
+                else if (!TheSwitch.On && (Phase == 2 || Phase == 1))
                 {
                     if(Phase == 2)
                     {
