@@ -77,7 +77,7 @@ namespace JohnnyOutlaw
                     velocity.Y = velocity.Y / (float)speed;
                 }
                 // Acceleration logic for auto movement tracking
-                speed = originalspeed + (1.0f - (float)Vector2.Distance(previousPosition, CalculateScreenPos()) / TravelDistance) * speedchange;
+                speed = originalspeed + ((float)Vector2.Distance(previousPosition, CalculateScreenPos()) / TravelDistance) * speedchange;
                 
                 if (speed < .4f)
                     speed = .4f;
@@ -129,6 +129,12 @@ namespace JohnnyOutlaw
             speedchange = 0;
             JohnnypreviousPos = Johnny.position;
             TravelDistance = (int)Vector2.Distance(previousPosition, Destination);
+            if (TravelDistance == 0)
+            {
+                hasDestination = false;
+                velocity = Vector2.Zero;
+                return;
+            }
 
             float y = (float)Vector2.Distance(previousPosition, new Vector2(Destination.X, previousPosition.Y));
             float x = (float)Vector2.Distance(previousPosition, Destination);
@@ -153,8 +159,8 @@ namespace JohnnyOutlaw
 
         public void Reset(int speed)
         {
-            Destination.X = Math.Abs(previousPosition.X);
-            Destination.Y = Math.Abs(previousPosition.Y);
+            Destination.X = previousPosition.X;
+            Destination.Y = previousPosition.Y;
             setDestination(Destination, speed);
         }
 
@@ -166,7 +172,7 @@ namespace JohnnyOutlaw
             hasDestination = false;
             velocity = Vector2.Zero;
             Johnny.position = JohnnypreviousPos;
-            track = previousPosition;
+            track = new Vector2(-previousPosition.X + (VPRect.Width / 2), -previousPosition.Y + (VPRect.Height / 2));
             MouseControlOffset = Vector2.Zero;
         }
 
