@@ -40,7 +40,7 @@ namespace JohnnyOutlaw
         public static SaveData LoadData(string filename) //load the data
         {
             string fullpath = GetFullPath(filename);
-            FileStream stream = File.Open(fullpath, FileMode.OpenOrCreate, FileAccess.Read);
+            FileStream stream = File.Open(fullpath, FileMode.Open, FileAccess.Read);
             SaveData data;
             try
             {
@@ -58,7 +58,7 @@ namespace JohnnyOutlaw
         {
             string fullpath = GetFullPath(filename);
             if (!File.Exists(fullpath)) { }
-            FileStream stream = File.Open(fullpath, FileMode.OpenOrCreate, FileAccess.Read);
+            FileStream stream = File.Open(fullpath, FileMode.Open, FileAccess.Read);
             SettingsData data;
             try
             {
