@@ -307,6 +307,9 @@ namespace JohnnyOutlaw
             speed = 1;
             speedcounter = 0;
             velocity = Vector2.Zero;
+            Elevation = 0;
+            hasDestination = false;
+            spriteRect.X = 0;
         }
         public override void HitAnimate()
         {
