@@ -187,7 +187,18 @@ namespace JohnnyOutlaw
                 }
                 else if (countdownTimerSet && countdownTimer <= gameTime.totalSeconds) //Lässt Dynamite explodieren, falls der Spieler mit gezündeter Lunte zu lange wartet
                 {
-                    theObjects.Add(theDynamite = new Dynamite(1, StartPos - movementTrack, ref sprites, ref events, ref theEnemies, ref theObjects, ref firedBullets, ref Johnny, ref gameTime, ref theControls));
+                    theControls.BlockWeaponswap = false;
+                    isThrowing = false;
+                    StartPos = new Vector2(Johnny.FootCollision.Center.X - sprites.dynamite.Width / 2, Johnny.FootCollision.Center.Y - sprites.dynamite.Height);
+                    for (int i = 0; i < DynamiteList.Capacity; i++)
+                    {
+                        if (DynamiteList[i] == null || DynamiteList[i].RemoveThis)
+                        {
+                            theObjects.Add(theDynamite = new Dynamite(1, StartPos - movementTrack, ref sprites, ref events, ref theEnemies, ref theObjects, ref firedBullets, ref Johnny, ref gameTime, ref theControls));
+                            DynamiteList[i] = theDynamite;
+                            break;
+                        }
+                    }
                     theDynamite.SetTimer(countdownTimer - gameTime.totalSeconds);
                     countdownTimerSet = false;
                 }
