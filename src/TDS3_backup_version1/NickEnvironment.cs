@@ -252,6 +252,7 @@ namespace JohnnyOutlaw
                 hasShield = false;
             }
             HP -= ExplosionDamage;
+            if (Phase == 2 && HP < 1) HP = 1;
             checkAlive(ref events);
 
         }
@@ -871,6 +872,7 @@ namespace JohnnyOutlaw
             HurtUpdate(gameTime);
 
             //checks alive
+            if (Phase == 2 && HP < 1) HP = 1;
             checkAlive(ref Events);
 
             if (isHit)
