@@ -341,7 +341,7 @@ namespace JohnnyOutlaw
             i = 0;
             for (; i < tempList.Count; i++)
             {
-                Positions[i + 1] = tempList[i];
+                Positions[i + 1] = new Microsoft.Xna.Framework.Vector3(tempList[i].X, tempList[i].Y, Positions[i + 1].Z);
             }
             Microsoft.Xna.Framework.Vector2 position = new Microsoft.Xna.Framework.Vector2(Positions[0].X, Positions[0].Y);
             i = 0;
@@ -416,7 +416,7 @@ namespace JohnnyOutlaw
             i = 0;
             for (; i < tempList.Count; i++)
             {
-                Positions[i + 1] = tempList[i];
+                Positions[i + 1] = new Microsoft.Xna.Framework.Vector3(tempList[i].X, tempList[i].Y, Positions[i + 1].Z);
             }
             Microsoft.Xna.Framework.Vector2 position = new Microsoft.Xna.Framework.Vector2(Positions[0].X, Positions[0].Y);
             i = 0;
