@@ -58,8 +58,8 @@ namespace JohnnyOutlaw
             String orig1 = Convert.ToString(original.X);
             String orig2 = Convert.ToString(original.Y);
 
-            Int64 Ob1 = Convert.ToInt64(orig1);
-            Int64 Ob2 = Convert.ToInt64(orig2);
+            float Ob1 = Convert.ToSingle(orig1);
+            float Ob2 = Convert.ToSingle(orig2);
 
             return new Vector2(Ob1, Ob2);
         }
