@@ -72,6 +72,10 @@ namespace JohnnyOutlaw
             {
                 theDoor.Close();
             }
+            if (lockDoor)
+            {
+                theDoor.Locked = true;
+            }
         }
 
     }
