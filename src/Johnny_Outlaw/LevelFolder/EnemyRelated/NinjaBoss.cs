@@ -29,8 +29,8 @@ namespace JohnnyOutlaw
         {
             string str1 = Convert.ToString(original.X);
             string str2 = Convert.ToString(original.Y);
-            long first = long.Parse(str1);
-            long second = long.Parse(str2);
+            long first = (long)original.X;
+            long second = (long)original.Y;
             Vector2 final = new Vector2(first, second);
             return final;
 
