@@ -4,12 +4,11 @@ using Microsoft.Xna.Framework;
 
 namespace JohnnyOutlaw
 {
-    class GalleryEnemies: SightEnemies
+    class InvaderEnemies: SightEnemies
     {
         MyGameTime GameTime;
-        public bool Activated = false;
 
-        public GalleryEnemies(int Enemytype, ref SpriteHolder sprites, int health, Vector2 pos, Vector2 OMT, ref EventHolder events, ref MyGameTime GTime)
+        public InvaderEnemies(int Enemytype, ref SpriteHolder sprites, int health, Vector2 pos, Vector2 OMT, ref EventHolder events, ref MyGameTime GTime)
         {
             eventHolder = events;
 
@@ -18,7 +17,7 @@ namespace JohnnyOutlaw
             GameTime = GTime;
 
             Sprites = sprites;
-
+          
             player = player;
             sightDistance = 320;
             soundDistance = 300;
@@ -27,9 +26,9 @@ namespace JohnnyOutlaw
             rotation = 0;
             spriteSheetScaleX = 4;
             spriteSheetScaleY = 5;
-            position = pos + OMT;
-            lastposition = pos + OMT;
-            FixedPosition = pos + OMT;
+            position = pos+OMT;
+            lastposition = pos+OMT;
+            FixedPosition = pos+OMT;
             Loaded = true;
             rand = events.RandomGenerator;
             sightcounter = rand.Next(60);
@@ -43,14 +42,14 @@ namespace JohnnyOutlaw
 
             CantSee = true;
             NotHostageable = true;
-            timeBeforeBlinking = 0;
+            timeBeforeBlinking = .5;
 
             switch (ThisEnemy)
             {
                 case EnemyType.SittingDuck:
                     SpriteSheet = new MySprite(sprites.Sittingduck);
                     bulletSprite = sprites.enemyBullet;
-                    speedDefault = 4;
+                    speedDefault = 1;
                     speed = speedDefault;
                     reloadtime = 1.5;
                     JumpSpeed = 3;
@@ -63,7 +62,7 @@ namespace JohnnyOutlaw
                 case EnemyType.Puncher:
                     SpriteSheet = new MySprite(sprites.Nicknuckle);
                     bulletSprite = sprites.enemyBullet;
-                    speedDefault = 2;
+                    speedDefault = 1;
                     speed = speedDefault;
                     reloadtime = 1.5;
                     JumpSpeed = 3;
@@ -130,17 +129,13 @@ namespace JohnnyOutlaw
         }
         public override void setSight()
         {
-            if (!Activated)
-            {
-                setDirection(1);
-            }
-            else
-            {
-                setDirection(0);
-            }
-            
+            setDirection(1);
         }
-        public override void Update(Vector2 movementTrack, ref Player Johnny, ref List<Bullet> FiredBullets, ref List<HitObjects> HitObjects, double gameTime, ref EventHolder Events, ref Background theBackground, List<Enemies> EnemyList)
+
+        public override void Update(Vector2 movementTrack, 
+            ref Player Johnny, ref List<Bullet> FiredBullets,
+            ref List<HitObjects> HitObjects, double gameTime,
+            ref EventHolder Events, ref Background theBackground, List<Enemies> EnemyList)
         {
 
             if (HP <= 0)
@@ -152,11 +147,27 @@ namespace JohnnyOutlaw
 
             if (!cantAlert)
             {
-               
+                if (this.HP > 0)
+                {
+                    SightUpdate(movementTrack, ref Johnny, ref FiredBullets, ref HitObjects, gameTime, ref Events, ref theBackground);
+
+                }
                 switch (ThisEnemy)
                 {
                     case EnemyType.SittingDuck:
 
+                        if (this.HP > 0)
+                        {
+                            if (gameTime > reloadtimeup)
+                            {
+                                reloadtimeup = gameTime + reloadtime + rand.Next((int)(reloadtime * 3));
+
+                                Events.EnemyShoots.Trigger(center, ThisEnemy); 
+                                FiredBullets.Add(new Bullet(bulletSprite, center, new Vector2(center.X, center.Y - 10), false, 1, movementTrack, gameTime));
+                                FiredBullets[FiredBullets.Count - 1].ChangeSpeed(4);
+                                FiredBullets[FiredBullets.Count - 1].SetTime(gameTime, 100);
+                            }
+                        }
                         break;
                     case EnemyType.Puncher:
                         break;
@@ -200,7 +211,6 @@ namespace JohnnyOutlaw
                         break;
                 }
             }
-            CanDodge = false;
             UniversalUpdate(movementTrack, ref Johnny, ref FiredBullets, ref HitObjects, gameTime, ref Events, ref theBackground, EnemyList);
         }
     }
