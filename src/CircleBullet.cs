@@ -37,8 +37,6 @@ namespace JohnnyOutlaw
 
         public Vector2 CopyLocation(Vector2 original)
         {
-            string tempA = Convert.ToString(original.X);
-            string tempB = Convert.ToString(original.Y);
             Int64 x = (Int64)original.X;
             Int64 y = (Int64)original.Y;
             return new Vector2(x, y);

@@ -55,11 +55,8 @@ namespace JohnnyOutlaw
 
         public Vector2 CopyLocation(Vector2 original)
         {
-            String orig1 = Convert.ToString(original.X);
-            String orig2 = Convert.ToString(original.Y);
-
-            float Ob1 = Convert.ToSingle(orig1);
-            float Ob2 = Convert.ToSingle(orig2);
+            float Ob1 = original.X;
+            float Ob2 = original.Y;
 
             return new Vector2(Ob1, Ob2);
         }

@@ -27,8 +27,6 @@ namespace JohnnyOutlaw
 
         public Vector2 CopyLocation(Vector2 original)
         {
-            string str1 = Convert.ToString(original.X);
-            string str2 = Convert.ToString(original.Y);
             long first = (long)original.X;
             long second = (long)original.Y;
             Vector2 final = new Vector2(first, second);
