@@ -21,8 +21,8 @@ namespace JohnnyOutlaw
         private float totaltravel;
         private Vector2 nextposition;
         private float theta;
-        private Vector2 OriginalGangster;
-        private bool theforceiswithyou =  false;
+        private Vector2 OriginalCenter;
+        private bool hitsJohnny =  false;
         private Player Johnny;
         private Controls theControls;
         public int CompareTo(CircleBullet other)
@@ -59,7 +59,7 @@ namespace JohnnyOutlaw
             bulletRect.Y = (int)(start.Y - (sprite.Height / 2));
             bulletRect.Width = sprite.Width;
             bulletRect.Height = sprite.Height;
-            OriginalGangster = RotationCenter - OMT;
+            OriginalCenter = RotationCenter - OMT;
             alive = true;
             dummy = false;
             fistbullet = false;
@@ -87,7 +87,7 @@ namespace JohnnyOutlaw
             bulletRect.Y = (int)(start.Y - (sprite.Height / 2));
             bulletRect.Width = sprite.Width;
             bulletRect.Height = sprite.Height;
-            OriginalGangster = RotationCenter - OMT;
+            OriginalCenter = RotationCenter - OMT;
             alive = true;
             dummy = false;
             fistbullet = false;
@@ -95,7 +95,7 @@ namespace JohnnyOutlaw
             Damage = dam;
             sightBullet = false;
             totaltravel = 0;
-            theforceiswithyou = true;
+            hitsJohnny = true;
             this.Johnny = Johnny;
             this.theControls = theControls;
         }
@@ -103,12 +103,12 @@ namespace JohnnyOutlaw
         public override bool Update(Vector2 movementTrack, ref List<HitObjects> Hitobjects, double gameTime, ref EventHolder Events, ref Background theBackground, ref List<Bullet> FiredBullets)
         {
             bool death = false;
-            Vector2 ParentPosition = movementTrack + OriginalGangster;
+            Vector2 ParentPosition = movementTrack + OriginalCenter;
             if (totaltravel > numRotations || totaltravel < -numRotations)
                 alive = false;
             totaltravel += rotationSpeed;
             theta += MathHelper.ToRadians(rotationSpeed);
-            nextposition = Vector2.Transform(new Vector2(0, -distanceFromCenter), (Matrix.CreateRotationZ(theta))) + movementTrack + OriginalGangster;
+            nextposition = Vector2.Transform(new Vector2(0, -distanceFromCenter), (Matrix.CreateRotationZ(theta))) + movementTrack + OriginalCenter;
             velocity.X = nextposition.X - position.X;
             velocity.Y = nextposition.Y - position.Y;
        
@@ -175,7 +175,7 @@ namespace JohnnyOutlaw
                 }
             }
             lastposition = position;
-            if (theforceiswithyou)
+            if (hitsJohnny)
             {
                 if (bulletRect.Intersects(Johnny.Hitbox))
                 {
