@@ -95,7 +95,7 @@ namespace JohnnyOutlaw
             setSight();
             if (!cantAlert)
             {
-                if (HP != 0 && alerted)
+                if (HP > 0 && alerted)
                 {
                     if (LastHP != HP && (HP == MaxHP * 2 / 3 || HP == MaxHP / 3))
                     {
