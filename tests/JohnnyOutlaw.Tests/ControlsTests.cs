@@ -212,8 +212,8 @@ namespace JohnnyOutlaw.Tests
             using (GameDriver game = InTradingPost())
             {
                 double energy = game.Johnny.Energy;
-                game.Press("shift");
-                Assert.True(game.Johnny.quickDodging);
+                // the counter lasts .3 s: it is seen while the key is down, not after a whole key press
+                game.HoldUntil("shift", () => game.Johnny.quickDodging);
                 Assert.True(game.Johnny.Energy < energy - .8);
                 game.WaitFor(() => !game.Johnny.quickDodging);
             }
