@@ -74,9 +74,9 @@ namespace JohnnyOutlaw
             HostageDL.Add(new Dialogue(Character.Unknown,"Wow, Johnny. You're the last person I expected to come.",10,ref Sprites, true));
             HostageDL.Add(new Dialogue(Character.Unknown,"But you did it. You saved my life. You're a hero!", 10, ref Sprites, true));
             HostageDL.Add(new Dialogue(Character.Johnny, "Why, yes I am.", 10, ref Sprites, true));
-            enem.AddHostageAndHostageDialogues(ACiv, HostageDL, Dialogues, true);
-
             Dialogues = new DialogueQueue(ref controls, ref Johnny, viewportRect);
+
+            enem.AddHostageAndHostageDialogues(ACiv, HostageDL, Dialogues, true);
 
             Objects.Add(new TutorialPoint(Background.GetCoordinate(5.3, 24), new List<Dialogue>() { new TaskCommands(theTasks, "Special Mission", new List<string> { "","", "Free the Hostage!",
                                                                                                                     "-The enemy has taken a man hostage.",
