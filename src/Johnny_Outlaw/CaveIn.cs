@@ -42,6 +42,7 @@ namespace JohnnyOutlaw
             this.infinite = isInfinite;
             this.RefreshTime = refreshTime;
             this.RefreshTimer = GameTime.totalSeconds + StartDelay;
+            this.refreshTimerSet = true;
             this.FallTime = fallTime;
             this.gameTime = GameTime;
             position = pos;
@@ -130,7 +131,7 @@ namespace JohnnyOutlaw
             this.objectRect.Y = (int)this.position.Y + this.spriteHeight / 2;
             this.objectRect.Width = this.spriteWidth;
             RockPos = new Vector2(this.position.X + (this.spriteWidth / 2),this.position.Y + this.spriteHeight/4);
-            if(this.infinite && !this.active && this.SpawnedObject != null && !this.SpawnedObject.alive && !this.refreshTimerSet)
+            if(this.infinite && !this.active && (this.SpawnedObject == null || !this.SpawnedObject.alive) && !this.refreshTimerSet)
             {
                 this.RefreshTimer = this.gameTime.totalSeconds + this.RefreshTime;
                 this.refreshTimerSet = true;
@@ -146,7 +147,8 @@ namespace JohnnyOutlaw
                 this.shadowOffset = this.spriteWidth/4;
                 this.objectRect.Width = this.spriteWidth;
                 this.scale = maxScale;
-                this.SpawnedObject.Reset(movementTrack);
+                if (this.SpawnedObject != null)
+                    this.SpawnedObject.Reset(movementTrack);
             }
             if (this.active && this.gameTime.totalSeconds >= this.FallTimer)
             {
@@ -155,12 +157,15 @@ namespace JohnnyOutlaw
                 firedBullets[firedBullets.Count - 1].bulletRect = this.objectRect;
                 firedBullets.Add(new Bullet(ShadowSprite, position, true, 1, false));
                 firedBullets[firedBullets.Count - 1].bulletRect = this.objectRect;
-                this.SpawnedObjects.Add(this.SpawnedObject);
-                this.SpawnedObject.position = this.position;
-                this.SpawnedObject.lastposition = this.position;
-                this.SpawnedObject.FixedPosition = this.position;
-                this.SpawnedObject.originalMovementTrack = movementTrack;
-                this.SpawnedObject.Reset(movementTrack);
+                if (this.SpawnedObject != null)
+                {
+                    this.SpawnedObjects.Add(this.SpawnedObject);
+                    this.SpawnedObject.position = this.position;
+                    this.SpawnedObject.lastposition = this.position;
+                    this.SpawnedObject.FixedPosition = this.position;
+                    this.SpawnedObject.originalMovementTrack = movementTrack;
+                    this.SpawnedObject.Reset(movementTrack);
+                }
                 if(!this.infinite)
                 {
                     this.alive = false;
