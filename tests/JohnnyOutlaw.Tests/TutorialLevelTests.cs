@@ -159,6 +159,8 @@ namespace JohnnyOutlaw.Tests
                 game.Stand(game.World(macleane.CollisionRect) + new Vector2(0, 250));
                 macleane.HP = 1;
                 Shoot(game, () => macleane.CollisionRect, () => macleane.HP <= 0);
+                // the white flash of his fall fades over its second
+                game.WaitFor(() => Array.Exists(level.Dialogues.DialogueList.ToArray(), d => d != null && d.Mask && d.FadeOut && GameDriver.Get<byte>(d, "Alpha") < 128), 3);
 
                 Lines(game);
                 // his chest opens by itself; its key, picked up, starts the escape scene

@@ -287,6 +287,7 @@ namespace JohnnyOutlaw
             isRunning = false;
             TimeSet = false;
             Duration = DurationSec;
+            fadingPerFrame = (float)(-(255) / Duration / 60);
             FadeOut = true;
             this.maskColor = color;
         }
